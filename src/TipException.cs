@@ -1,0 +1,12 @@
+/*
+ * Exception that carries an integer Code, which only the class itself can set.
+ */
+using System;
+
+namespace Common
+{
+    public class TipException : Exception
+    {
+        public int Code { get; private set; }
+    }
+}
