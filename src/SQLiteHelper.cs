@@ -43,6 +43,9 @@ namespace Common
         public deleLongQueryed LongQueryed;
         public deleLongLocked LongLocked;
 
+        public delegate void deleLongQueryed(string method, long times, string sql);
+        public delegate void deleLongLocked(string method, long times, string sql);
+
         #region Public Methods
 
         /// <summary>
@@ -168,6 +171,10 @@ namespace Common
                 this.conn.Dispose();
                 this.conn = null;
             }
+        }
+        public void Dispose()
+        {
+            this.Close();
         }
         #endregion
 

@@ -56,6 +56,21 @@ namespace Common
         }
 
         /// <summary>
+        /// 空的文本提示字体，为空时使用控件字体
+        /// </summary>
+        [DefaultValue(null)]
+        public Font EmptyTextTipFont
+        {
+            get { return _emptyTextTipFont; }
+            set
+            {
+                _emptyTextTipFont = value;
+                Invalidate(new Rectangle(0, 0, Width, Height), false);
+            }
+        }
+        private Font _emptyTextTipFont;
+
+        /// <summary>
         /// 重写WndProc方法
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -91,7 +106,7 @@ namespace Common
                         {
                             // The hint fills the whole client rectangle, centred vertically and
                             // without wrapping, so a long hint is clipped rather than wrapped.
-                            graphics.DrawString(_emptyTextTip, Font, brush, ClientRectangle, stringFormat);
+                            graphics.DrawString(_emptyTextTip, _emptyTextTipFont ?? Font, brush, ClientRectangle, stringFormat);
                         }
                     }
                 }

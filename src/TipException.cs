@@ -8,5 +8,10 @@ namespace Common
     public class TipException : Exception
     {
         public int Code { get; private set; }
+
+        public TipException(int code)
+        {
+            Code = code;
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace Common
     /// Every member is a public read-write auto-property, so the object can be filled or
     /// overwritten one field at a time, and nothing here validates the values.
     /// </summary>
-    public class UpdateHostData
+    public partial class UpdateHostData
     {
         /// <summary>
         /// 强制升级

@@ -30,7 +30,7 @@ namespace Common
     /// <summary>
     /// 基础公用函数
     /// </summary>
-    public class Utils
+    public partial class Utils
     {
         /// <summary>
         /// 新建UUID
@@ -349,49 +349,6 @@ namespace Common
             }
 
             return result;
-        }
-
-        /// <summary>
-        /// 发送POST请求
-        /// </summary>
-        /// <param name="url"></param>
-        /// <param name="method"></param>
-        /// <param name="timeout"></param>
-        /// <returns></returns>
-        public static string GetWebStatusCode(string url, string method = "POST", int timeout = 5000)
-        {
-            // Sends a bodiless request with the given method and returns the server's status
-            // description text. If the request fails or exceeds timeout milliseconds, it returns
-            // the exception message instead. HttpWebRequest throws WebException for error status
-            // codes, so those also come back as a message, and callers can tell success apart only
-            // by comparing the text.
-            string returnResult = string.Empty;
-
-            try
-            {
-                // 创建网络请求
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-
-                // 设置网络请求超时时间
-                request.Timeout = timeout;
-
-                // 设置网络请求方式
-                request.Method = method;
-                request.ContentType = "application/x-www-form-urlencoded";
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                if (response != null)
-                {
-                    returnResult = response.StatusDescription;
-                }
-
-            }
-            catch (Exception ex)
-            {
-                returnResult = ex.Message;
-            }
-
-            // 返回结果
-            return returnResult;
         }
 
         /// <summary>

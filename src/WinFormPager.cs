@@ -14,6 +14,8 @@ namespace Common
     using System.Drawing;
     using System.Windows.Forms;
 
+    public delegate void PageChangedHandle(object sender, EventArgs e);
+
     [DefaultProperty("RecordCount"), DefaultEvent("PageIndexChanged"), Description("WinForm下的分页控件"), ToolboxBitmap(typeof(WinFormPager), "Resources.Bitmap.pager")]
     public partial class WinFormPager : UserControl
     {

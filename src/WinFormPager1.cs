@@ -455,5 +455,7 @@ namespace Common
 
         [Description("更改页面索引事件"), Category("自定义事件")]
         public event EventHandler PageIndexChanged;
+
+        public delegate void EventHandler(int pageIndex, int pageSize, int pageCount);
     }
 }

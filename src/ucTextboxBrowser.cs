@@ -13,6 +13,10 @@ namespace Common
     using System.Drawing;
     using System.Windows.Forms;
 
+    public delegate void deleBrowserClick(object sender, EventArgs e);
+
+    public delegate void deleOnKeywordChanged(object sender, EventArgs e);
+
     public partial class ucTextboxBrowser : UserControl
     {
         private bool isReadonly;

@@ -184,6 +184,39 @@ namespace Common
             }
         }
 
+        private void ucTimeRange_Load(object sender, EventArgs e)
+        {
+            int first = this.MinDate.HasValue ? this.MinDate.Value.Year : DateTime.Now.Year - 10;
+            int last = this.MaxDate.HasValue ? this.MaxDate.Value.Year : DateTime.Now.Year;
+            this.cmbYear.Items.Clear();
+            for (int year = first; year <= last; year++)
+            {
+                this.cmbYear.Items.Add(year.ToString());
+            }
+            this.cmbMonth.Items.Clear();
+            for (int month = 1; month <= 12; month++)
+            {
+                this.cmbMonth.Items.Add(month.ToString());
+            }
+            this.cmbYear.Text = DateTime.Now.Year.ToString();
+            this.cmbMonth.Text = DateTime.Now.Month.ToString();
+        }
+
+        /// <summary>
+        /// 选中文字与 RangeName 相同的选项
+        /// </summary>
+        private void showtimerange()
+        {
+            foreach (Control control in this.flowLayoutPanel1.Controls)
+            {
+                RadioButton button = control as RadioButton;
+                if (button != null && button.Text == this.rangeName)
+                {
+                    button.Checked = true;
+                }
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (this.components != null))
