@@ -9,6 +9,7 @@ using System.Text;
 using System.Threading;
 using Common;
 using ICSharpCode.SharpZipLib.Zip;
+using System.Linq;
 using Xunit;
 
 namespace Common.Tests
@@ -77,6 +78,83 @@ namespace Common.Tests
             File.WriteAllText(file, "abc");
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", MD5Helper.GetMD5Hash32FromFile(file));
             File.Delete(file);
+        }
+    }
+}
+
+namespace Common.Tests
+{
+    public class MoreHelperTests
+    {
+        [Fact]
+        public void TimeHelper_MonthAndYearBounds()
+        {
+            var now = DateTime.Now;
+            Assert.Equal(new DateTime(now.Year, now.Month, 1).AddMonths(-1), TimeHelper.GetMonthStart(-1));
+            Assert.Equal(new DateTime(now.Year, now.Month, 1).AddMonths(1).AddDays(-1), TimeHelper.GetMonthEnd());
+            Assert.Equal(new DateTime(now.Year + 1, 1, 1), TimeHelper.GetYearStart(1));
+            Assert.Equal(new DateTime(now.Year, 12, 31), TimeHelper.GetYearEnd());
+        }
+
+        [Fact]
+        public void ZipClass_UnZip_SkipsEntriesOutsideTheFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "zip_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string zip = Path.Combine(dir, "a.zip");
+            using (var zs = new ZipOutputStream(File.Create(zip)))
+            {
+                foreach (var name in new[] { "sub/ok.txt", "../evil.txt" })
+                {
+                    zs.PutNextEntry(new ZipEntry(name));
+                    var b = Encoding.UTF8.GetBytes(name);
+                    zs.Write(b, 0, b.Length);
+                }
+            }
+            string outDir = Path.Combine(dir, "out");
+            ZipClass.UnZip(zip, outDir);
+            Assert.Equal("sub/ok.txt", File.ReadAllText(Path.Combine(outDir, "sub", "ok.txt")));
+            Assert.False(File.Exists(Path.Combine(dir, "evil.txt")));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void AESDecrypt_DecryptsAndReturnsNonBase64AsGiven()
+        {
+            string key = "0123456789abcdef", iv = "fedcba9876543210";
+            using (var aes = Aes.Create())
+            {
+                aes.Key = Encoding.UTF8.GetBytes(key);
+                aes.IV = Encoding.UTF8.GetBytes(iv);
+                var plain = Encoding.UTF8.GetBytes("你好 secret");
+                var cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+                Assert.Equal("你好 secret", Web.AESHelper.AESDecrypt(Convert.ToBase64String(cipher), iv, key));
+            }
+            Assert.Equal("not base64!", Web.AESHelper.AESDecrypt("not base64!", iv, key));
+        }
+
+        public class Item { public int N { get; set; } }
+
+        [Fact]
+        public void ObjectPropertyCompare_SortsBothWays()
+        {
+            var prop = TypeDescriptor.GetProperties(typeof(Item))["N"];
+            var list = new List<Item> { new Item { N = 2 }, new Item { N = 1 }, new Item { N = 3 } };
+            list.Sort(new ObjectPropertyCompare<Item>(prop, ListSortDirection.Ascending));
+            Assert.Equal(new[] { 1, 2, 3 }, list.ConvertAll(i => i.N));
+            list.Sort(new ObjectPropertyCompare<Item>(prop, ListSortDirection.Descending));
+            Assert.Equal(new[] { 3, 2, 1 }, list.ConvertAll(i => i.N));
+            Assert.Equal(0, new ObjectPropertyCompare<Item>(prop, ListSortDirection.Ascending).Compare(null, list[0]));
+        }
+
+        [Fact]
+        public void ThreadHelper_RunsWorkOnAnotherThread()
+        {
+            var done = new ManualResetEvent(false);
+            int seen = 0;
+            ThreadHelper.ExecuteMethod((a, b) => { seen = a + b; done.Set(); }, 2, 3);
+            Assert.True(done.WaitOne(5000));
+            Assert.Equal(5, seen);
         }
     }
 }

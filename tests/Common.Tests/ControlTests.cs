@@ -1,0 +1,141 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Common;
+using Xunit;
+using ZedGraph;
+
+namespace Common.Tests
+{
+    /// <summary>Shows a control on a form, as a host program would, and clicks its buttons by name.</summary>
+    internal static class UI
+    {
+        public static Form Show(Control control)
+        {
+            var form = new Form { Width = 900, Height = 300 };
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        public static void Click(Control owner, string name)
+        {
+            ((Button)owner.Controls.Find(name, true)[0]).PerformClick();
+            Application.DoEvents();
+        }
+    }
+
+    public class ControlTests
+    {
+        [Fact]
+        public void Skins_ColourHeadersRowsAndGrid()
+        {
+            var dgv = new DataGridView();
+            DataGridViewSkinHelper.ApplyTheme(dgv, DataGridViewSkinHelper.DataGridViewThemeList[0]);
+            Assert.False(dgv.EnableHeadersVisualStyles);
+            Assert.Equal(Color.FromArgb(0x40, 0x40, 0x40), dgv.ColumnHeadersDefaultCellStyle.BackColor);
+            Assert.Equal(Color.FromArgb(0x26, 0x26, 0x26), dgv.RowsDefaultCellStyle.BackColor);
+            Assert.Equal(Color.FromArgb(0x40, 0x40, 0x40), dgv.AlternatingRowsDefaultCellStyle.BackColor);
+            Assert.Equal(Color.FromArgb(0, 0, 0), dgv.GridColor);
+            DataGridViewSkinHelper.ApplyDefaultTheme(dgv);
+            Assert.Equal(Color.FromArgb(0x47, 0x52, 0x56), dgv.ColumnHeadersDefaultCellStyle.BackColor);
+        }
+
+        [Fact]
+        public void UcTimeRange_OptionsGiveTheirRanges()
+        {
+            var range = new ucTimeRange();
+            using (var form = UI.Show(range))
+            {
+                int changes = 0;
+                range.OnTimeRangeChanged += (s, e) => changes++;
+                range.RangeName = "昨天";
+                Assert.Equal(DateTime.Now.Date.AddDays(-1), range.TimeStart);
+                range.RangeName = "本年";
+                Assert.Equal(new DateTime(DateTime.Now.Year, 12, 31), range.TimeEnd);
+
+                var year = (ComboBox)range.Controls.Find("cmbYear", true)[0];
+                var month = (ComboBox)range.Controls.Find("cmbMonth", true)[0];
+                Assert.Equal(11, year.Items.Count);
+                Assert.Equal(DateTime.Now.Year.ToString(), year.Text);
+                month.SelectedItem = "11";
+                month.SelectedItem = "12";
+                Assert.True(changes > 0);
+                range.RangeName = "月份";
+                Assert.Equal(new DateTime(DateTime.Now.Year, 12, 1), range.TimeStart);
+                Assert.Equal(new DateTime(DateTime.Now.Year, 12, 31), range.TimeEnd);
+            }
+        }
+
+        [Fact]
+        public void WinFormPager_NavigatesAndRaisesPageChanged()
+        {
+            var pager = new WinFormPager { RecordCount = 95, PageSize = 10 };
+            using (var form = UI.Show(pager))
+            {
+                int raised = 0;
+                pager.PageChanged += (s, e) => raised++;
+                UI.Click(pager, "btnNext");
+                Assert.Equal(2, pager.PageIndex);
+                UI.Click(pager, "btnLast");
+                Assert.Equal(10, pager.PageIndex);
+                UI.Click(pager, "btnPrevious");
+                Assert.Equal(9, pager.PageIndex);
+                UI.Click(pager, "btnFirst");
+                Assert.Equal(1, pager.PageIndex);
+                Assert.True(raised >= 4);
+                pager.PageIndex = 50;
+                Assert.Equal(10, pager.PageIndex);
+            }
+        }
+
+        [Fact]
+        public void WinFormPager1_NavigatesAndReportsIndexSizeCount()
+        {
+            var pager = new WinFormPager1 { RecordCount = 45, PageSize = 10 };
+            using (var form = UI.Show(pager))
+            {
+                var seen = new List<int[]>();
+                pager.PageIndexChanged += (i, s, c) => seen.Add(new[] { i, s, c });
+                UI.Click(pager, "btnLast");
+                UI.Click(pager, "btnFirst");
+                Assert.Equal(new[] { 5, 10, 5 }, seen[0]);
+                Assert.Equal(new[] { 1, 10, 5 }, seen[seen.Count - 1]);
+                pager.PageIndex = 0;
+                Assert.Equal(1, pager.PageIndex);
+            }
+        }
+
+        [Fact]
+        public void UcTextboxBrowser_ValueComesFromTagElseText()
+        {
+            var box = new ucTextboxBrowser();
+            box.SetValue("客户A", 42);
+            Assert.Equal(42, box.GetValue<int>());
+            box.SetValue("17");
+            Assert.Equal(17, box.GetValue<int>());
+            box.SetValue("abc");
+            Assert.Equal(0, box.GetValue<int>());
+        }
+
+        [Fact]
+        public void ZedGraphHelper_DrawsCurvesAndRejectsUnknownColumn()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("Month", typeof(string));
+            dt.Columns.Add("Sales", typeof(double));
+            dt.Columns.Add("Cost", typeof(double));
+            dt.Rows.Add("1月", 10.0, 4.0);
+            dt.Rows.Add("2月", 12.0, 5.0);
+            var zed = new ZedGraphControl();
+            var helper = new ZedGraphHelper(zed);
+            helper.AxisChangeForLine(dt, "Month", new Dictionary<string, Color> { { "Sales", Color.Red } });
+            Assert.Equal(2, zed.GraphPane.CurveList.Count);
+            Assert.Equal(Color.Red, zed.GraphPane.CurveList["Sales"].Color);
+            Assert.ThrowsAny<ArgumentException>(() => helper.AxisChangeForBar(dt, "NoSuch", false, new Dictionary<string, Color>()));
+        }
+    }
+}
