@@ -1,7 +1,7 @@
 /*
  * Wraps one SQLiteHelper, opened on a database path with a password and optional logging, and
- * releases it through DatabaseClose. The constructor does not assign the public delegates
- * LongQueryed and LongLocked; callers set them.
+ * releases it through DatabaseClose. The helper reports slow reads and writes through the public
+ * delegates LongQueryed and LongLocked, which callers set.
  */
 using log4net;
 
@@ -33,13 +33,14 @@ namespace Common
         {
             // The helper is created once here and exposed read-only, so every user of this
             // provider shares the same SQLiteHelper instance.
-            DbHelper = new SQLiteHelper(dbPath, dbPassword, logEnabled);
+            DbHelper = new SQLiteHelper(dbPath, dbPassword, logEnabled, longQueryTime, longLockerTime);
+            DbHelper.LongQueryed = (method, times, sql) => LongQueryed?.Invoke(method, times, sql);
+            DbHelper.LongLocked = (method, times, sql) => LongLocked?.Invoke(method, times, sql);
         }
 
         public string DatabasePath
         {
-            // Always null, whatever path was passed to the constructor.
-            get { return null; }
+            get { return DbHelper.DatabasePath; }
         }
         /// <summary>
         /// 释放对数据库的占用
@@ -64,7 +65,16 @@ namespace Common
         /// <returns></returns>
         public static string DatabasCreate(string dbPath, string dbPassword, string sql)
         {
-            return null;
+            var helper = new SQLiteHelper(dbPath, dbPassword);
+            try
+            {
+                helper.ExecuteNonQuery(sql);
+            }
+            finally
+            {
+                helper.Dispose();
+            }
+            return helper.DatabasePath;
         }
 
     }

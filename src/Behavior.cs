@@ -1,7 +1,8 @@
 /*
  * Holds the process-wide reporting object for user actions and license data. It offers a single
- * static Instance, a host-data record and a callback that can supply fresh host data. Send accepts
- * an action name and a value, and LicenseUpdate reports success with both outputs null.
+ * static Instance, a host-data record and a callback that can supply fresh host data. Send posts
+ * an action name and a value to the host data's behaviour URL, and LicenseUpdate reports success
+ * with both outputs null.
  */
 using log4net;
 using Newtonsoft.Json;
@@ -39,7 +40,12 @@ namespace Common
         /// </summary>
         public UpdateHostData GetNewHostData()
         {
-            return null;
+            lock (hostDataLocker)
+            {
+                if (OnGetHostData != null)
+                    HostData = OnGetHostData();
+                return HostData;
+            }
         }
 
         private string GetHostStr()
@@ -54,6 +60,24 @@ namespace Common
         /// <param name="content"></param>
         public void Send(string action, string content)
         {
+            var url = HostData?.ClientBehaviorUrl;
+            if (string.IsNullOrEmpty(url))
+                return;
+            lock (sendlocker)
+            {
+                try
+                {
+                    using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+                    {
+                        client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                        client.UploadString(url, JsonConvert.SerializeObject(new { action, content }));
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    logger.Error(ex);
+                }
+            }
         }
 
         internal bool LicenseUpdate(string oldLicense,string new_Code, string new_licenseVersion, string url, out string newLicense, out string error)

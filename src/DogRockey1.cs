@@ -12,6 +12,7 @@ using static Common.AD;
 using log4net;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
+using System.Text;
 
 namespace Common
 {
@@ -129,6 +130,10 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DogRockey1(IntPtr handle,string version,string hid,string pid)
         {
+            Handle = handle;
+            Version = version;
+            HID = hid;
+            PID = pid;
         }
 
         /// <summary>
@@ -141,7 +146,30 @@ namespace Common
         public static DogRockey1 GetOne(string r1Pid,out string error)
         {
             error = null;
-            return null;
+            byte[] pid = Encoding.ASCII.GetBytes(r1Pid ?? "");
+            long count = 0;
+            int ret = R1_Find(pid, ref count);
+            if (ret != R1_SUCCESS || count <= 0)
+            {
+                error = GetErrorInfo(ret);
+                return null;
+            }
+            IntPtr handle = IntPtr.Zero;
+            ret = R1_Open(ref handle, pid, 0);
+            if (ret != R1_SUCCESS)
+            {
+                error = GetErrorInfo(ret);
+                return null;
+            }
+            byte major = 0, minor = 0;
+            byte[] hid = new byte[R1_HID_LEN];
+            if ((ret = R1_GetVersion(handle, ref major, ref minor)) != R1_SUCCESS || (ret = R1_GetHID(handle, hid)) != R1_SUCCESS)
+            {
+                error = GetErrorInfo(ret);
+                R1_Close(handle);
+                return null;
+            }
+            return new DogRockey1(handle, major + "." + minor, BitConverter.ToString(hid).Replace("-", ""), r1Pid);
         }
 
         /// <summary>
@@ -152,8 +180,7 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckUsePin(String userpin, out String message)
         {
-            message = null;
-            return true;
+            return VerifyUserPin(userpin, out message);
         }
 
         /// <summary>
@@ -166,6 +193,14 @@ namespace Common
         bool VerifyUserPin(String userPin, out String error)
         {
             error = null;
+            byte tryCount = 0;
+            int ret = R1_VerifyUserPin(Handle, Encoding.ASCII.GetBytes(userPin ?? ""), ref tryCount);
+            if (ret != R1_SUCCESS)
+            {
+                error = GetErrorInfo(ret) + "（剩余次数：" + tryCount + "）";
+                return false;
+            }
+            UserPin = userPin;
             return true;
         }
 
@@ -178,144 +213,190 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Read(bool isPublic, out String error)
         {
-        error = null;
-        return true;
+            error = null;
+            byte[] buf = new byte[R1_DATA_LEN];
+            short len = 0;
+            int ret = R1_Read(Handle, 0, R1_DATA_LEN, buf, ref len, isPublic ? R1_PUBLIC_DATA : R1_PRIVATE_DATA);
+            if (ret != R1_SUCCESS)
+            {
+                error = GetErrorInfo(ret);
+                return false;
+            }
+            string text = Encoding.UTF8.GetString(buf, 0, len).TrimEnd('\0');
+            if (!isPublic)
+            {
+                DataPrivate = text;
+                return true;
+            }
+            // 公共区：编号|软件标识|授权码
+            string[] parts = text.Split('|');
+            NO = parts[0];
+            SoftId = parts.Length > 1 ? parts[1] : null;
+            Code = parts.Length > 2 ? parts[2] : null;
+            return true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetErrorInfo(int retcode)
         {
-            return null;
+            if (retcode == R1_SUCCESS)
+                return "未找到加密狗";
+            try
+            {
+                return new string(R1_GetErrInfo(retcode));
+            }
+            catch (Exception)
+            {
+                return "加密狗错误：" + retcode;
+            }
         }
 
         /// <summary>
         /// Private, so code outside the class cannot read or replace the handle directly.
         /// </summary>
+        private IntPtr handle;
         private IntPtr Handle
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return new IntPtr();
+                return handle;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                handle = value;
             }
         }
 
+        private string version;
         public string Version
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return version;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                version = value;
             }
         }
 
+        private string hid;
         public string HID
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return hid;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                hid = value;
             }
         }
 
+        private string no;
         public string NO
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return no;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                no = value;
             }
         }
 
+        private string pid;
         public string PID
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return pid;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                pid = value;
             }
         }
 
         /// <summary>
         /// Readable and writable by any code that holds the instance.
         /// </summary>
+        private string userPin;
         public string UserPin
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return userPin;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                userPin = value;
             }
         }
 
+        private string dataPrivate;
         public string DataPrivate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return dataPrivate;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                dataPrivate = value;
             }
         }
 
+        private string softId;
         public string SoftId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return softId;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                softId = value;
             }
         }
 
+        private string code;
         public string Code
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return null;
+                return code;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                code = value;
             }
         }
     }

@@ -40,6 +40,14 @@ namespace Common
         public static LicenseHelper Instance = new LicenseHelper();
 
         /// <summary>
+        /// 是否已授权：存在当前有效的注册码
+        /// </summary>
+        public static bool Check()
+        {
+            return Instance.CurrentLicense != null;
+        }
+
+        /// <summary>
         /// Holds the chosen entry once one is found; from then on the getter returns it without
         /// reading the table again, and nothing in this class clears it, so LicenseChange leaves it
         /// in place.
@@ -264,7 +272,7 @@ namespace Common
                 }
                 else
                 {
-                    return CurrentLicense.LicenseVersion;
+                    return CurrentLicense.LicenseVersion.ToString();
                 }
             }
         }

@@ -1,7 +1,8 @@
 /*
  * Exposes product identity and branding as static read-only properties: brand, product id and
  * name, manufacturer, web site, contact details and images. Each property returns a private static
- * field that starts as null. IsVS and IsJDK are derived from BrandId by comparing it with fixed
+ * field; the static constructor fills the product and contact fields from LocalConfigHelper and
+ * the icon with the default one, while BrandId, ProductIconPng and QrCode stay null. IsVS and IsJDK are derived from BrandId by comparing it with fixed
  * strings. ConvertToIcon turns an image into an Icon, falling back to the built-in default icon.
  */
 using System.IO;
@@ -20,6 +21,17 @@ namespace Common
         internal static readonly string brandId_vs = SharedMethods.DecryptBase64("MTUwMzAx").ToString();//vs产品的BrandId
         internal static readonly string brandId_jdk = SharedMethods.DecryptBase64("MTUwODAx").ToString();//JDK产品的BrandId
         private static string brandId = null;
+
+        static LocalSettingHelper()
+        {
+            productId = LocalConfigHelper.ProductId;
+            productName = LocalConfigHelper.ProductName;
+            manufacturer = LocalConfigHelper.Manufacturer;
+            webSite = LocalConfigHelper.WebSite;
+            contactName = LocalConfigHelper.ContactName;
+            contactValue = LocalConfigHelper.ContactValue;
+            productIcon = ConvertToIcon(null);
+        }
 
 
         public static bool IsVS

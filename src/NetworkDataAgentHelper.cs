@@ -1,11 +1,11 @@
 /*
  * Keeps the connection details and login credentials for a data service client, and exposes typed
  * request methods that take one command name plus up to ten optional name/value argument pairs.
- * The constructor records the client version, product and signing key. UserLogin and
- * ChangeUserPassword then set the account and credentials held on the instance. Each request
- * method returns a fixed value of its result type without reading its arguments: true, zero,
- * default(T) or null. The static BaseUrl and HasNet are shared by all instances, and nothing here
- * assigns them, so they stay null and false. AjaxResult<T> is the shape of a service reply.
+ * The constructor records the server address, client version, product and signing key. Each
+ * request puts the command, its arguments, the login and the client data into one JSON body,
+ * posts it to BaseUrl signed with an MD5 of body and key, and returns the reply's data. The static
+ * BaseUrl and HasNet are shared by all instances; HasNet tells whether the server last answered.
+ * AjaxResult<T> is the shape of a service reply.
  */
 using Common;
 using Newtonsoft.Json;
@@ -36,7 +36,7 @@ namespace Common
         /// <param name="requestSignKey"></param>
         public NetworkDataAgentHelper(string serverAddress, string clientVersion, string clientProduct, string requestSignKey)
         {
-
+            BaseUrl = serverAddress;
             // Version and product are per instance, so two helpers built with different values
             // keep them apart.
             ClientVersion = clientVersion;
@@ -70,11 +70,12 @@ namespace Common
         public void UserLogin(string account, string user, string password)
         {
             // Account is set only here: it is null until the first login, and a later login with
-            // another account replaces it. No session is opened, so SesstionId keeps whatever
-            // value it had.
+            // another account replaces it. An existing session id is kept.
             Account = account;
             User = user;
             Password = password;
+            if (string.IsNullOrEmpty(SesstionId))
+                SesstionId = GetObject<string>("UserLogin");
         }
         /// <summary>
         /// 修改密码（只修改当前用户密码，无权限要求）
@@ -83,8 +84,10 @@ namespace Common
         /// <param name="password"></param>
         public void ChangeUserPassword(string user, string password)
         {
-            // Account is left as it was, so only the stored user name and password change, and the
-            // user passed here replaces the one from the last login.
+            // Account is left as it was; the stored user name and password change once the server
+            // has accepted them.
+            if (!GetBool("ChangeUserPassword", "newUser", user, "newPassword", password))
+                throw new Exception("修改密码失败");
             User = user;
             Password = password;
 
@@ -97,11 +100,9 @@ namespace Common
         /// <param name="validDate"></param>
         public void AccountInfo(out int userCount, out DateTime validDate)
         {
-            // Both values are fixed rather than looked up. userCount is always 5, and validDate is
-            // three days after the moment of the call in local time, so a call at 09:00 yields
-            // 09:00 three days later.
-            userCount = 5;
-            validDate = DateTime.Now.AddDays(3);
+            var info = GetObject<Dictionary<string, object>>("AccountInfo");
+            userCount = Convert.ToInt32(info["userCount"]);
+            validDate = Convert.ToDateTime(info["validDate"]);
         }
 
         /// <summary>
@@ -147,9 +148,9 @@ namespace Common
             string arg10Name = null, object arg10Value = null
 )
         {
-            // Returns true for any command and arguments, so a caller that treats false as failure
-            // never sees it.
-            return true;
+            return GetObject<bool>(command,
+                arg1Name, arg1Value, arg2Name, arg2Value, arg3Name, arg3Value, arg4Name, arg4Value, arg5Name, arg5Value,
+                arg6Name, arg6Value, arg7Name, arg7Value, arg8Name, arg8Value, arg9Name, arg9Value, arg10Name, arg10Value);
         }
 
 
@@ -171,8 +172,9 @@ namespace Common
           string arg10Name = null, object arg10Value = null
 )
         {
-            // Always 0 whatever the command, the same value a real zero count would give.
-            return 0;
+            return GetObject<ulong>(command,
+                arg1Name, arg1Value, arg2Name, arg2Value, arg3Name, arg3Value, arg4Name, arg4Value, arg5Name, arg5Value,
+                arg6Name, arg6Value, arg7Name, arg7Value, arg8Name, arg8Value, arg9Name, arg9Value, arg10Name, arg10Value);
         }
 
         /// <summary>
@@ -193,10 +195,11 @@ namespace Common
            string arg10Name = null, object arg10Value = null
 )
         {
-            
-            // default(T) is null for reference types and a zero-like value for structs such as
-            // int, so callers must handle both.
-            return default(T);
+            // A failed request gives default(T): null for reference types, zero for numbers.
+            var reply = HttpPost<T>(BaseUrl, ToDictionary(command,
+                arg1Name, arg1Value, arg2Name, arg2Value, arg3Name, arg3Value, arg4Name, arg4Value, arg5Name, arg5Value,
+                arg6Name, arg6Value, arg7Name, arg7Value, arg8Name, arg8Value, arg9Name, arg9Value, arg10Name, arg10Value));
+            return reply.success ? reply.data : default(T);
         }
   
         /// <summary>
@@ -217,9 +220,21 @@ namespace Common
            string arg10Name = null, object arg10Value = null
 )
         {
-            // default(List<T>) is null rather than an empty list, so iterating the result without
-            // a null check throws NullReferenceException.
-            return default(List<T>);
+            // Pages of 1000 are fetched until a shorter one arrives; a failed request gives null.
+            var dic = ToDictionary(command,
+                arg1Name, arg1Value, arg2Name, arg2Value, arg3Name, arg3Value, arg4Name, arg4Value, arg5Name, arg5Value,
+                arg6Name, arg6Value, arg7Name, arg7Value, arg8Name, arg8Value, arg9Name, arg9Value, arg10Name, arg10Value);
+            var requestId = Guid.NewGuid().ToString("N");
+            var list = new List<T>();
+            while (true)
+            {
+                var page = GetList<T>(command, dic, requestId, list.Count, 1000);
+                if (page == null)
+                    return null;
+                list.AddRange(page);
+                if (page.Count < 1000)
+                    return list;
+            }
         }
 
 
@@ -236,10 +251,11 @@ namespace Common
             int listCount
 )
         {
-
-            // This paged overload takes the arguments already gathered into dic, along with
-            // requestId, listStart and listCount, and returns null for every call.
-            return null;
+            dic["requestId"] = requestId;
+            dic["listStart"] = listStart;
+            dic["listCount"] = listCount;
+            var reply = HttpPost<List<T>>(BaseUrl, dic);
+            return reply.success ? reply.data : null;
         }
 
         /// <summary>
@@ -252,10 +268,25 @@ namespace Common
             Dictionary<string, object> dic
 )
         {
-            
-            // Returns null rather than an AjaxResult with success set to false, so callers must
-            // null-check the reply before reading success, message or data.
-            return null;
+            // A failure comes back as an AjaxResult with success false and the reason in message.
+            try
+            {
+                var body = GetHttpData(dic);
+                var sign = MD5Helper.GetMD5Hash32FromStr(body + RequestSignKey);
+                using (var client = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 })
+                {
+                    client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
+                    var text = client.UploadString(url + (url.Contains("?") ? "&" : "?") + "sign=" + sign, body);
+                    HasNet = true;
+                    return JsonConvert.DeserializeObject<AjaxResult<T>>(text);
+                }
+            }
+            catch (Exception ex)
+            {
+                HasNet = ex is System.Net.WebException && ((System.Net.WebException)ex).Response != null;
+                logger.Error(ex);
+                return new AjaxResult<T> { success = false, message = ex.Message };
+            }
         }
 
         /// <summary>
@@ -265,8 +296,19 @@ namespace Common
         /// <returns></returns>
         public bool UploadFile(string url,  string filePath)
         {
-            // Reports success for any url and filePath without checking that the file exists.
-            return true;
+            try
+            {
+                using (var client = new System.Net.WebClient())
+                {
+                    var text = System.Text.Encoding.UTF8.GetString(client.UploadFile(new Uri(new Uri(BaseUrl), url), filePath));
+                    return JsonConvert.DeserializeObject<AjaxResult<bool>>(text).success;
+                }
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                return false;
+            }
         }
 
         /// <summary>
@@ -276,18 +318,45 @@ namespace Common
         /// <returns></returns>
         public bool DownloadFile(string url, string filePath)
         {
-            // Reports success for any url and target path, and writes nothing to filePath.
-            return true;
+            try
+            {
+                using (var client = new System.Net.WebClient())
+                {
+                    client.DownloadFile(new Uri(new Uri(BaseUrl), url), filePath);
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                return false;
+            }
         }
  
 
         /// <summary>
-        /// Private, and takes the same name/value dictionary as the paged GetList; it returns null
-        /// for any input.
+        /// The request body: the name/value dictionary with the login and client data, as JSON.
         /// </summary>
         string GetHttpData(Dictionary<string, object> dic)
         {
-            return null;
+            dic["account"] = Account;
+            dic["user"] = User;
+            dic["password"] = Password;
+            dic["sessionId"] = SesstionId;
+            dic["clientVersion"] = ClientVersion;
+            dic["clientProduct"] = ClientProduct;
+            return JsonConvert.SerializeObject(dic);
+        }
+
+        private static Dictionary<string, object> ToDictionary(string command, params object[] pairs)
+        {
+            var dic = new Dictionary<string, object> { { "command", command } };
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+            {
+                if (pairs[i] != null)
+                    dic[(string)pairs[i]] = pairs[i + 1];
+            }
+            return dic;
         }
     
     }
