@@ -597,7 +597,7 @@ namespace Common
                 // The first two bytes are combined into one integer and compared against ascending
                 // ranges, each of which returns one letter. A value that falls in no range,
                 // including the gaps between ranges, returns "?".
-                int bytesAscii = bytesCN[0] * 256 + bytesCN[1] - 65536;
+                int bytesAscii = bytesCN[0] * 256 + bytesCN[1];
 
                 if (bytesAscii >= 45217 && bytesAscii <= 45252)
                     return "A";
@@ -777,7 +777,7 @@ namespace Common
                 var intLengthQty = (int)Math.Ceiling((decimal)intStr.Length / groupLength); //获得段数
                 for (var i = 1; i <= intLengthQty; i++)
                 {
-                    var charUQty = intLength % groupLength;  //针对每一段进行计算，获得余数
+                    var charUQty = intStr.Length % groupLength;  //针对每一段进行计算，获得余数
 
                     var charULength = charUQty;
                     // Every group below the highest is read as four digits. The highest group uses
@@ -811,7 +811,7 @@ namespace Common
                     // With more than two groups, every group below the highest gets the row 2
                     // filler unless it already ends with the zero numeral. With at most two groups
                     // and no fraction digits, a group that comes out as a lone zero numeral is
-                    // dropped. Otherwise the row 1 group unit at index intLengthQty - i is
+                    // dropped. Otherwise the row 1 group unit at index i - 1 is
                     // appended.
                     if (intLengthQty > 2 && i != intLengthQty)
                     {
@@ -829,13 +829,13 @@ namespace Common
                         else
                         {
                             currResult = currResult +
-                            unitArray[1, intLengthQty - i];
+                            unitArray[1, i - 1];
                         }
                     }
                     else
                     {
                         currResult = currResult +
-                        unitArray[1, intLengthQty - i];
+                        unitArray[1, i - 1];
                     }
 
                     // The digits just consumed are cut from the end of intStr, so the next group
@@ -895,18 +895,18 @@ namespace Common
             // large numbers, and row 3 the units after fraction digits. Cells left unset stay
             // null, and concatenating them adds nothing.
             var unitArray = new string[4, 4];
-            unitArray[0, 0] = "拾"; //一
-            unitArray[0, 1] = "佰"; //十                   
-            unitArray[0, 2] = "仟"; //百
-            unitArray[0, 3] = "";   //千  
-            unitArray[1, 0] = "万"; //万
-            unitArray[1, 1] = "亿"; //亿
-            unitArray[1, 2] = "万亿"; //万亿
-            unitArray[1, 3] = "";     //万亿
+            unitArray[0, 0] = "";   //一
+            unitArray[0, 1] = "拾"; //十                   
+            unitArray[0, 2] = "佰"; //百
+            unitArray[0, 3] = "仟"; //千  
+            unitArray[1, 0] = "";   //个
+            unitArray[1, 1] = "万"; //万
+            unitArray[1, 2] = "亿"; //亿
+            unitArray[1, 3] = "万亿"; //万亿
             unitArray[2, 0] = "零"; //万间小节内的 补“零”
 
             unitArray[3, 0] = "角"; //小数位
-            unitArray[3, 1] = "厘"; //精确到厘
+            unitArray[3, 1] = "";   //分由 afterPoint 补上
             unitArray[3, 2] = "";   //精确到分
             unitArray[3, 3] = "";   //精确到分
 

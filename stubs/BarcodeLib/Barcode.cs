@@ -18,6 +18,13 @@ namespace BarcodeLib
 
     public class Barcode
     {
+        // ZXing's symbology for each TYPE, in the order of the enum.
+        private static readonly BarcodeFormat[] Formats =
+        {
+            BarcodeFormat.CODE_128, BarcodeFormat.CODE_39, BarcodeFormat.CODE_93, BarcodeFormat.EAN_13,
+            BarcodeFormat.EAN_8, BarcodeFormat.UPC_A, BarcodeFormat.ITF, BarcodeFormat.CODABAR
+        };
+
         public Image BarcodeImage { get; set; }
         public int Height { get; set; }
         public int Width { get; set; }
@@ -45,7 +52,7 @@ namespace BarcodeLib
                 renderer.TextFont = LabelFont;
             var writer = new BarcodeWriter
             {
-                Format = (BarcodeFormat)Enum.Parse(typeof(BarcodeFormat), type == TYPE.Codabar ? "CODABAR" : type.ToString().Replace("ITF14", "ITF")),
+                Format = Formats[(int)type],
                 Options = new EncodingOptions { Width = Width, Height = Height, PureBarcode = !IncludeLabel, Margin = 0 },
                 Renderer = renderer
             };
