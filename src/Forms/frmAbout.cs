@@ -15,6 +15,7 @@ namespace Common.Forms
 		{
 			InitializeComponent();
 
+			KeyPreview = true;
 			KeyDown += new KeyEventHandler(FrmAbout_KeyDown);
 		}
 
