@@ -120,6 +120,12 @@ namespace Common
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
+            // The combo's own window reports its mouse presses to bg.
+            hwnd = this.Handle;
+            nativeCombo = new NativeCombo();
+            nativeCombo.AssignHandle(hwnd);
+            nativeCombo.MouseDown += bg;
+            init = true;
         }
 
         protected override void OnDropDown(EventArgs e)
@@ -167,6 +173,11 @@ namespace Common
         /// <param name="_e"></param>
         private void bg(object _s, MouseEventArgs _e)
         {
+            Rectangle button;
+            if (dict != null && dict.TryGetValue(hwnd.ToInt32(), out button) && button.Contains(_e.Location) && OnDeleteButtonClick != null)
+            {
+                OnDeleteButtonClick(this, EventArgs.Empty);
+            }
         }
 
 

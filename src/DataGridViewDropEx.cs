@@ -1,7 +1,7 @@
 /*
- * A DataGridView subclass with private handlers for row numbering, mouse movement, drag entry and
- * drop, plus a helper that maps a point to a row index. The constructor attaches none of these
- * handlers, so the grid acts as a plain DataGridView unless they are wired to its events.
+ * A DataGridView subclass that numbers its rows in the row headers and lets the user drag a row
+ * with the left button and drop it on another row to move it there. InitializeComponent wires the
+ * handlers; GetRowFromPoint maps a screen point to a row index.
  */
 using System.Windows.Forms;
 using Drawing = System.Drawing;
@@ -26,6 +26,7 @@ namespace Common
         /// </summary>
         public DataGridViewDropEx()
         {
+            InitializeComponent();
         }
         /// <summary>
         /// 自动显示序号
@@ -34,22 +35,39 @@ namespace Common
         /// <param name="e"></param>
         private void DataGridView_RowsAdded(object sender, System.Windows.Forms.DataGridViewRowsAddedEventArgs e)
         {
-          
+            for (int i = e.RowIndex; i < Rows.Count; i++)
+            {
+                Rows[i].HeaderCell.Value = (i + 1).ToString();
+            }
         }
 
 
         /// <summary>
-        /// The body is empty, so a drop leaves the row order unchanged.
+        /// Moves the dragged row to the row under the drop point and renumbers the rows between.
         /// </summary>
         private void DataGridView_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
-          
-
+            int rowIndex = GetRowFromPoint(e.X, e.Y);
+            if (rowIndex < 0 || selectionIdx < 0 || selectionIdx >= Rows.Count || rowIndex == selectionIdx || Rows[rowIndex].IsNewRow)
+            {
+                return;
+            }
+            DataGridViewRow row = Rows[selectionIdx];
+            Rows.Remove(row);
+            Rows.Insert(rowIndex, row);
+            DataGridView_RowsAdded(this, new DataGridViewRowsAddedEventArgs(System.Math.Min(selectionIdx, rowIndex), 1));
+            ClearSelection();
+            Rows[rowIndex].Selected = true;
+            selectionIdx = rowIndex;
         }
 
         private void DataGridView_CellMouseMove(object sender, System.Windows.Forms.DataGridViewCellMouseEventArgs e)
         {
-         
+            if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && !Rows[e.RowIndex].IsNewRow)
+            {
+                selectionIdx = e.RowIndex;
+                DoDragDrop(Rows[e.RowIndex], DragDropEffects.Move);
+            }
         }
 
         private void DataGridView_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
@@ -69,9 +87,9 @@ namespace Common
         /// <returns></returns>
         private int GetRowFromPoint(int x, int y)
         {
-           
-            // Returns 0, the first row's index, for any point, including points over empty space.
-            return 0;
+            // x and y are screen coordinates, as drag events give them; -1 when no row is there.
+            Drawing.Point point = PointToClient(new Drawing.Point(x, y));
+            return HitTest(point.X, point.Y).RowIndex;
         }
 
         /// <summary>
@@ -80,7 +98,11 @@ namespace Common
         /// <param name="disposing"></param>
         protected override void Dispose(bool disposing)
         {
-
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
   
         #region 组件设计器生成的代码
@@ -91,7 +113,12 @@ namespace Common
         /// </summary>
         private void InitializeComponent()
         {
-         
+            components = new Container();
+            AllowDrop = true;
+            RowsAdded += DataGridView_RowsAdded;
+            CellMouseMove += DataGridView_CellMouseMove;
+            DragEnter += DataGridView_DragEnter;
+            DragDrop += DataGridView_DragDrop;
         }
 
 

@@ -1,7 +1,7 @@
 /*
- * A custom DataGridView cell that carries a progress-bar color, and a column type with no members
- * of its own. The color comes from the second constructor; the parameterless one leaves it as
- * Color.Empty.
+ * A DataGridView cell that paints its value (0-100) as a bar in its progress-bar color with the
+ * percentage over it, and a column that uses it as its template. The color comes from the second
+ * constructor; the parameterless one leaves it as Color.Empty.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -47,16 +47,48 @@ namespace Common
         /// <param name="paintParts"></param>
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
+            int percent;
+            int.TryParse(System.Convert.ToString(value), out percent);
+            percent = System.Math.Max(0, System.Math.Min(100, percent));
+            using (var back = new SolidBrush(cellStyle.BackColor))
+            {
+                graphics.FillRectangle(back, cellBounds);
+            }
+            PaintBorder(graphics, clipBounds, cellBounds, cellStyle, advancedBorderStyle);
+            var bar = new Rectangle(cellBounds.X + 2, cellBounds.Y + 2, (cellBounds.Width - 5) * percent / 100, cellBounds.Height - 5);
+            using (var brush = new SolidBrush(ProgressBarColor))
+            {
+                graphics.FillRectangle(brush, bar);
+            }
+            TextRenderer.DrawText(graphics, percent + "%", cellStyle.Font, cellBounds, cellStyle.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+        }
+
+        /// <summary>
+        /// The grid formats every value before painting; the percentage is shown as text.
+        /// </summary>
+        public override System.Type FormattedValueType
+        {
+            get { return typeof(string); }
+        }
+
+        /// <summary>
+        /// The grid makes its cells by cloning the column's template, so the color goes along.
+        /// </summary>
+        public override object Clone()
+        {
+            var cell = (DataGridViewProgressBarCell)base.Clone();
+            cell.ProgressBarColor = ProgressBarColor;
+            return cell;
         }
     }
 
 
 
     /// <summary>
-    /// Adds nothing to DataGridViewColumn, so its CellTemplate stays null unless a
-    /// DataGridViewProgressBarCell is assigned to it.
+    /// Its cells are DataGridViewProgressBarCell, green unless another template is assigned.
     /// </summary>
     public class DataGridViewProgressBarColumn : DataGridViewColumn
     {
+        public DataGridViewProgressBarColumn() : base(new DataGridViewProgressBarCell(Color.YellowGreen)) { }
     }
 }

@@ -1,6 +1,5 @@
 /*
- * A TabControl subclass whose CreateParams override returns null in place of the base window
- * creation parameters.
+ * A TabControl subclass that paints double-buffered (WS_EX_COMPOSITED) so its pages do not flash.
  */
 using System.Windows.Forms;
 
@@ -17,8 +16,9 @@ namespace Common
         {
             get
             {
-               
-                return null;
+                CreateParams cp = base.CreateParams;
+                cp.ExStyle |= 0x02000000; // WS_EX_COMPOSITED
+                return cp;
             }
         }
     }

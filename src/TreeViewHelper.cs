@@ -1,7 +1,7 @@
 /*
  * Holds a static Windows Forms tree view helper. It takes a parent node together with a child's
- * key, display text, image key and tag object, and returns a TreeNode. Callers should check the
- * returned node for null before using it.
+ * key, display text, image key and tag object, and returns the child with that key, adding it
+ * first when the parent has none.
  */
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
@@ -22,7 +22,13 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static TreeNode GetOrCreateChildrenNode(TreeNode parentNode,string name,string text,string imageKey,object tag)
         {
-            return null;
+            if (parentNode.Nodes.ContainsKey(name))
+            {
+                return parentNode.Nodes[name];
+            }
+            TreeNode node = parentNode.Nodes.Add(name, text, imageKey);
+            node.Tag = tag;
+            return node;
         }
     }
 }
