@@ -204,7 +204,15 @@ namespace Common
             {
                 ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
                 ManagementObjectCollection moc = mc.GetInstances();
-                return "";
+                StringBuilder sb = new StringBuilder();
+                foreach (var mo in moc)
+                {
+                    // Only adapters with IP enabled count; their addresses are joined like the
+                    // other getters, with no separator.
+                    if ((bool)mo.Properties["IPEnabled"].Value)
+                        sb.Append(mo.Properties["MACAddress"].Value);
+                }
+                return sb.ToString();
             }
             catch (Exception)
             {
