@@ -2,8 +2,8 @@
  * Exposes product identity and branding as static read-only properties: brand, product id and
  * name, manufacturer, web site, contact details and images. Each property returns a private static
  * field; the static constructor fills the product and contact fields from LocalConfigHelper and
- * the icon with the default one, while BrandId, ProductIconPng and QrCode stay null. IsVS and IsJDK are derived from BrandId by comparing it with fixed
- * strings. ConvertToIcon turns an image into an Icon, falling back to the built-in default icon.
+ * the icon with the default one, while BrandId, ProductIconPng and QrCode stay null. IsVS and
+ * IsJDK are derived from BrandId by comparing it with fixed strings. ConvertToIcon turns an image into an Icon, falling back to the built-in default icon.
  */
 using System.IO;
 using System.Drawing;

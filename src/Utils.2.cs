@@ -47,6 +47,9 @@ namespace Common
             {
                 webRequest = (HttpWebRequest)HttpWebRequest.Create(url);
                 webRequest.Method = method;
+                // A bodiless POST still announces its empty body, as .NET Framework does by itself.
+                if (method == "POST")
+                    webRequest.ContentLength = 0;
                 webRequest.Timeout = timeout;//时间影响效率，不用httpwr.Connect或者 httpwr.ConnectAsync，使用HttpWebRequest本身方法 
                 // GetResponse throws for error statuses, so only codes it accepts, such as 200,
                 // reach the return. All others end in one of the catch blocks.

@@ -154,9 +154,9 @@ namespace Common.Tests
         [Fact]
         public void Web_StatusDnsAndImageFromUrl()
         {
-            // Mono sends a bodiless POST without Content-Length, which its HttpListener refuses (411), so GET here.
+            Assert.Equal("200", Utils.GetWebStatusCode(server.Url + "/ping"));
             Assert.Equal("200", Utils.GetWebStatusCode(server.Url + "/ping", "GET"));
-            Assert.Equal("Unavailable", Utils.GetWebStatusCode(server.Url + "/missing", "GET"));
+            Assert.Equal("Unavailable", Utils.GetWebStatusCode(server.Url + "/missing"));
             Assert.Equal("127.0.0.1", Utils.GetIpAddressByDns("127.0.0.1"));
             string dir = TempDir();
             using (var bmp = new Bitmap(8, 6)) { bmp.Save(Path.Combine(dir, "p.png"), ImageFormat.Png); }
