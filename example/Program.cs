@@ -55,7 +55,7 @@ namespace Example
             var pager1 = new WinFormPager1 { Dock = DockStyle.Bottom, RecordCount = 128, PageSize = 10 };
 
             var chart = new ZedGraphControl { Dock = DockStyle.Fill };
-            new ZedGraphHelper(chart).AxisChangeForBar(Chart(table), "月份", false, new Dictionary<string, Color> { { "销量", Color.SteelBlue } });
+            new ZedGraphHelper(chart).AxisChangeForBar(Chart(table), "月份", true, new Dictionary<string, Color> { { "销量", Color.SteelBlue } });
             var tree = new TreeView { Dock = DockStyle.Fill };
             var root = tree.Nodes.Add("root", "全部门店");
             foreach (var city in new[] { "上海", "北京" })

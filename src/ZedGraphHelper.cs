@@ -173,6 +173,8 @@ namespace Common
                 if (isShowValue)
                 {
                     bar.Label.IsVisible = true;
+                    // ZedGraph 5 gives a curve's label no font of its own.
+                    bar.Label.FontSpec = new FontSpec();
                     bar.Label.FontSpec.Size = 8;
                     bar.Label.FontSpec.FontColor = graphColor;
                     bar.Label.FontSpec.Angle = 0;
@@ -244,6 +246,7 @@ namespace Common
 
             BarItem bar = ZedGraphControl.GraphPane.AddBar(null, new double[] { (double)totalAmount }, null, ColorArray[0]);
             bar.Bar.Fill.Type = FillType.None;
+            bar.Label.FontSpec = new FontSpec();
             bar.Label.FontSpec.FontColor = Color.FromArgb(64, 64, 64);
             bar.Label.FontSpec.Fill.Type = FillType.None;
             bar.Label.FontSpec.Size = 13;

@@ -136,6 +136,17 @@ namespace Common.Tests
             Assert.Equal(2, zed.GraphPane.CurveList.Count);
             Assert.Equal(Color.Red, zed.GraphPane.CurveList["Sales"].Color);
             Assert.ThrowsAny<ArgumentException>(() => helper.AxisChangeForBar(dt, "NoSuch", false, new Dictionary<string, Color>()));
+            helper.AxisChangeForBar(dt, "Month", true, new Dictionary<string, Color>());
+            Assert.Equal(2, zed.GraphPane.CurveList.Count);
+            Assert.Throws<ArgumentException>(() => helper.AxisChangeForPie(dt, "Month", "Sales", "F2"));
+            var pie = new DataTable();
+            pie.Columns.Add("Month", typeof(string));
+            pie.Columns.Add("Sales", typeof(decimal));
+            pie.Rows.Add("1月", 10m);
+            pie.Rows.Add("2月", 12m);
+            helper.AxisChangeForPie(pie, "Month", "Sales", "F2");
+            Assert.Contains(zed.GraphPane.CurveList, c => c is PieItem && c.Label.Text == "1月: 45.45%");
+            Assert.Equal("22", zed.GraphPane.XAxis.Title.Text);
         }
     }
 }
