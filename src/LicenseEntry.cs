@@ -63,7 +63,7 @@ namespace Common
             get
             {
                 DateTime date;
-                return DateTime.TryParse(Expired_Date, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? long.Parse(date.ToString("yyyyMMdd")) : 0;
+                return ParseDate(Expired_Date, out date) ? long.Parse(date.ToString("yyyyMMdd")) : 0;
             }
         }
 
@@ -75,10 +75,17 @@ namespace Common
             get
             {
                 DateTime start, end;
-                return DateTime.TryParse(Start_Date, CultureInfo.InvariantCulture, DateTimeStyles.None, out start)
-                    && DateTime.TryParse(Expired_Date, CultureInfo.InvariantCulture, DateTimeStyles.None, out end)
+                return ParseDate(Start_Date, out start) && ParseDate(Expired_Date, out end)
                     && start <= DateTime.Now && DateTime.Now <= end;
             }
+        }
+
+        /// <summary>
+        /// Reads a Start_Date or Expired_Date text; false when it is no date.
+        /// </summary>
+        internal static bool ParseDate(string text, out DateTime date)
+        {
+            return DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
         }
     }
 }

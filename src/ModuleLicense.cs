@@ -3,7 +3,6 @@
  * the date.
  */
 using System;
-using System.Globalization;
 
 namespace Common
 {
@@ -38,9 +37,9 @@ namespace Common
             if (entry.LicenseType == LicenseType.Upan && LicenseHelper.Instance.IsUpanConnected(entry.UsbCode_C) <= 0)
                 return LicenseHelper.ERROR_MESSAGE_DIFF_UPANCODE;
             DateTime start, end;
-            if (DateTime.TryParse(entry.Start_Date, CultureInfo.InvariantCulture, DateTimeStyles.None, out start) && DateTime.Now < start)
+            if (LicenseEntry.ParseDate(entry.Start_Date, out start) && DateTime.Now < start)
                 return LicenseHelper.ERROR_MESSAGE_NOTSTART;
-            if (!DateTime.TryParse(entry.Expired_Date, CultureInfo.InvariantCulture, DateTimeStyles.None, out end) || DateTime.Now > end)
+            if (!LicenseEntry.ParseDate(entry.Expired_Date, out end) || DateTime.Now > end)
                 return LicenseHelper.ERROR_MESSAGE_EXPIRED;
             return "";
         }
