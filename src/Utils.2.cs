@@ -58,10 +58,13 @@ namespace Common
             }
             catch (WebException webEx)
             {
-                // Only a timeout is told apart. DNS failures, refused connections and error
-                // statuses all give "Unavailable".
+                // A timeout gives "TimeOut" and an error status its code, such as "404". DNS
+                // failures and refused connections give "Unavailable".
                 if (webEx.Status == WebExceptionStatus.Timeout)
                     return "TimeOut";
+                httpResponse = webEx.Response as HttpWebResponse;
+                if (httpResponse != null)
+                    return ((int)httpResponse.StatusCode).ToString();
                 return "Unavailable";
             }
             catch

@@ -107,9 +107,9 @@ namespace Common
             // null, because its Length is read here.
             for (int i = 0; i < temp.Length; i++)
             {
-                // A character's width is 2 when Encoding.Unicode produces two bytes for it and 1
-                // otherwise.
-                byte[] btNum = Encoding.Unicode.GetBytes(temp.Substring(i, 1));
+                // A character's width is 2 when Encoding.Default (the ANSI code page) produces two
+                // bytes for it and 1 otherwise.
+                byte[] btNum = Encoding.Default.GetBytes(temp.Substring(i, 1));
                 if (btNum.Length == 2)
                 {
                     count += 2;
@@ -315,16 +315,16 @@ namespace Common
                 p.WaitForExit();
                 p.Close();
 
-                // Returns only the text after the last \r\n\r\n in standard output, or an empty
-                // string when the output has no blank line. Standard error is read but never
-                // reaches the caller.
+                // Returns only the text after the last \r\n\r\n in standard output, or the whole
+                // output when it has no blank line. Standard error is read but never reaches the
+                // caller.
                 if (strOutput.LastIndexOf("\r\n\r\n") != -1)
                 {
                     return strOutput.Substring(strOutput.LastIndexOf("\r\n\r\n") + 4);
                 }
                 else
                 {
-                    return string.Empty;
+                    return strOutput;
                 }
             }
         }
@@ -359,11 +359,11 @@ namespace Common
         public static string GetExceptionFullMessage(Exception ex)
         {
             // Produces Message followed by ",Source" when Source is set, for example "Timeout
-            // expired,System.Data". A null exception gives an empty string, and inner exceptions
-            // are not included.
+            // expired,System.Data", then the same for each inner exception, joined with ",". A
+            // null exception gives an empty string.
             string result = string.Empty;
 
-            if (ex != null)
+            while (ex != null)
             {
                 // 异常日志
                 if (string.IsNullOrEmpty(result))
@@ -385,6 +385,7 @@ namespace Common
                         result += @"," + ex.Source;
                     }
                 }
+                ex = ex.InnerException;
             }
 
             return result;
@@ -479,15 +480,14 @@ namespace Common
         /// <returns></returns>
         public static string FormatBytes(long bytes, string precision = "#.##")
         {
-            // Each pass divides the integer count by 1000 and sets doubleBytes to the previous
+            // Each pass divides the integer count by 1024 and sets doubleBytes to the previous
             // count over 1024, then the unit is picked by the number of passes. For 1500, one pass
-            // gives 1500 / 1024 ≈ 1.46, printed "1.46 Kb". For 2000000, two passes give 2000 /
-            // 1024 ≈ 1.95, printed "1.95 MB". Below 1000 no pass runs and the value prints with
-            // unit B.
+            // gives 1500 / 1024 ≈ 1.46, printed "1.46 Kb". For 1048576, two passes give 1024 /
+            // 1024 = 1, printed "1 MB". Below 1024 no pass runs and the value prints with unit B.
             string[] tong = { "B", "Kb", "MB", "GB", "TB" };
             double doubleBytes = bytes;
             int i;
-            for (i = 0; i < tong.Length && bytes >= 1000; i++, bytes /= 1000)
+            for (i = 0; i < tong.Length && bytes >= 1024; i++, bytes /= 1024)
                 doubleBytes = bytes / 1024.0;
             return String.Format("{0:" + precision + "} {1}", doubleBytes, tong[i]);
         }
@@ -639,7 +639,7 @@ namespace Common
                     return "T";
                 else if (bytesAscii >= 52698 && bytesAscii <= 52979)
                     return "W";
-                else if (bytesAscii >= 52980 && bytesAscii <= 53640)
+                else if (bytesAscii >= 52980 && bytesAscii <= 53688)
                     return "X";
                 else if (bytesAscii >= 53689 && bytesAscii <= 54480)
                     return "Y";
@@ -652,9 +652,9 @@ namespace Common
             {
                 string asciiCode = "abcdefghijklmnopqrstuvwxyz0123456789";
                 int position = asciiCode.IndexOf(cnChar);
-                if (position + 10 < asciiCode.Length)
+                if (position >= 0)
                 {
-                    return asciiCode.Substring(position + 10, 1).ToUpper();
+                    return asciiCode.Substring(position, 1).ToUpper();
                 }
                 else
                 {
@@ -736,9 +736,9 @@ namespace Common
         /// <summary>
         /// Assembles the capital-numeral text. A zero amount returns zero[0] followed by 整.
         /// Otherwise the integer part is converted in groups of four digits from the right: each
-        /// digit is followed by a position unit from unitArray row 0, and each group by a group
-        /// unit from row 1 or, for longer numbers, the row 2 filler. beforePoint closes the integer
-        /// part. Fraction digits follow with units from row 3, and afterPoint closes them.
+        /// non-zero digit is followed by a position unit from unitArray row 0, and each non-empty
+        /// group by a group unit from row 1. beforePoint closes the integer part. Fraction digits
+        /// follow with units from row 3, and afterPoint closes a non-zero second digit.
         /// </summary>
         private static string MoneyToUpper(string smallChar, decimal qty,
              string beforePoint, string afterPoint, string[] zero,
@@ -793,7 +793,8 @@ namespace Common
                     string currResult = string.Empty;
                     // Digits are taken from the right end of intStr (j = 1 is the rightmost) and
                     // each one is prepended, so currResult reads left to right. Zero digits get no
-                    // position unit and keep only the zero numeral.
+                    // position unit: zeros at the end of the group are not read, and a run of zeros
+                    // before a non-zero digit reads as one zero numeral.
                     for (var j = 1; j <= charULength; j++) //按余数循环，以免零值无法表示
                     {
                         var tempStr = intStr.Substring(intStr.Length - j, 1);
@@ -802,40 +803,22 @@ namespace Common
                         {
                             currResult = chNum[tempInt] + unitArray[0, j - 1] + currResult;
                         }
-                        else
+                        else if (currResult != string.Empty && !currResult.StartsWith(zero[1]))
                         {
                             currResult = chNum[tempInt] + currResult;
                         }
                     }
 
-                    // With more than two groups, every group below the highest gets the row 2
-                    // filler unless it already ends with the zero numeral. With at most two groups
-                    // and no fraction digits, a group that comes out as a lone zero numeral is
-                    // dropped. Otherwise the row 1 group unit at index i - 1 is
-                    // appended.
-                    if (intLengthQty > 2 && i != intLengthQty)
+                    // A group with a non-zero digit takes the row 1 group unit at index i - 1. An
+                    // all-zero group adds nothing, or one zero numeral when lower groups were read
+                    // and do not already start with it.
+                    if (currResult != string.Empty)
                     {
-                        if (currResult.EndsWith(zero[1]) == false) //如果有零，就把它去掉
-                        {
-                            currResult = currResult + unitArray[2, i - 1];
-                        }
+                        currResult = currResult + unitArray[1, i - 1];
                     }
-                    else if (intLengthQty <= 2 && floatLength <= 0)
+                    else if (result != string.Empty && !result.StartsWith(zero[1]))
                     {
-                        if (currResult == zero[1])
-                        {
-                            currResult = "";
-                        }
-                        else
-                        {
-                            currResult = currResult +
-                            unitArray[1, i - 1];
-                        }
-                    }
-                    else
-                    {
-                        currResult = currResult +
-                        unitArray[1, i - 1];
+                        currResult = zero[1];
                     }
 
                     // The digits just consumed are cut from the end of intStr, so the next group
@@ -852,7 +835,9 @@ namespace Common
             if (floatLength > 0)
             {
                 // Reads fraction digits from floatStr starting after "0.". Digit i uses the unit
-                // at row 3, column i - 1, and zero digits add only the zero numeral.
+                // at row 3, column i - 1, and zero digits add only the zero numeral, none when
+                // nothing precedes them. Zeros at the end are not read, and afterPoint closes only
+                // a non-zero second digit.
                 for (var i = 1; i <= floatLength; i++)
                 {
                     var tempStr = floatStr.Substring(i + 1, 1);
@@ -861,13 +846,15 @@ namespace Common
                     {
                         result += chNum[tempInt] + unitArray[3, i - 1];
                     }
-                    else
+                    else if (result != string.Empty)
                     {
                         result += chNum[tempInt];
                     }
                 }
 
-                result = result + afterPoint;
+                result = result.TrimEnd(zero[1][0]);
+                if (floatLength > 1 && floatStr[3] != '0')
+                    result = result + afterPoint;
             }
 
             return result;
@@ -891,9 +878,9 @@ namespace Common
             const string afterPoint = "分"; // 小数部分结尾
 
             // Row 0 holds the unit placed after a digit according to its position in a group. Row
-            // 1 holds the units placed after whole groups, row 2 the filler between groups of
-            // large numbers, and row 3 the units after fraction digits. Cells left unset stay
-            // null, and concatenating them adds nothing.
+            // 1 holds the units placed after whole groups, row 2 a filler that the assembly does
+            // not read, and row 3 the units after fraction digits. Cells left unset stay null,
+            // and concatenating them adds nothing.
             var unitArray = new string[4, 4];
             unitArray[0, 0] = "";   //一
             unitArray[0, 1] = "拾"; //十                   
@@ -1267,10 +1254,10 @@ namespace Common
                     GraphicsUnit.Pixel);
                 try
                 {
-                    // The folder is everything before the last backslash, and it is created when
-                    // missing. A path with no backslash makes Substring throw, which the inner
-                    // catch turns into false.
-                    string path = thumbnailPath.Substring(0, thumbnailPath.LastIndexOf("\\", StringComparison.Ordinal));
+                    // The folder of the path, with either separator, is created when missing. A
+                    // path with no folder makes DirectoryInfo throw, which the inner catch turns
+                    // into false.
+                    string path = Path.GetDirectoryName(thumbnailPath);
                     DirectoryInfo di = new DirectoryInfo(path);
                     if (!di.Exists)
                     {

@@ -32,8 +32,8 @@ namespace Common
                     if (entry.Name != String.Empty)
                     {
                         //创建文件夹路径
-                        if (!Directory.Exists(unZipDir))
-                            Directory.CreateDirectory(unZipDir);
+                        if (!Directory.Exists(baseDir))
+                            Directory.CreateDirectory(baseDir);
                         string path = Path.GetFullPath(Path.Combine(baseDir, entry.Name));
                         // baseDir ends with a separator, so a sibling such as "out2" cannot pass
                         // as "out". Entries resolving outside it are skipped silently. Case is

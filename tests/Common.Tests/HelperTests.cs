@@ -115,6 +115,10 @@ namespace Common.Tests
             ZipClass.UnZip(zip, outDir);
             Assert.Equal("sub/ok.txt", File.ReadAllText(Path.Combine(outDir, "sub", "ok.txt")));
             Assert.False(File.Exists(Path.Combine(dir, "evil.txt")));
+            string here = Path.Combine(Directory.GetCurrentDirectory(), "sub", "ok.txt");
+            ZipClass.UnZip(zip, "");
+            Assert.Equal("sub/ok.txt", File.ReadAllText(here));
+            File.Delete(here);
             Directory.Delete(dir, true);
         }
 

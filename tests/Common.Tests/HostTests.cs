@@ -42,7 +42,8 @@ namespace Common.Tests
         {
             Environment.SetEnvironmentVariable("COMMON_TEST_VALUE", "v42");
             Assert.Equal("v42\r\n", Utils.GetCMDSetValue("echo head && echo && echo %COMMON_TEST_VALUE%"));
-            Assert.Equal("", Utils.GetCMDSetValue("echo one line"));
+            Assert.Equal("one line\r\n", Utils.GetCMDSetValue("echo one line"));
+            Assert.Equal(Environment.Is64BitOperatingSystem ? 64 : 32, Utils.GetOSBitFromCMD());
         }
     }
 }

@@ -58,6 +58,9 @@ namespace Common.Tests
             Assert.Equal("中文...", Utils.SubString("中文字符串", 4));
             Assert.Equal("ab", Utils.SubString("ab", 4));
             Assert.Equal("中文字...串", Utils.SubString("中文字符串", 6, "...", true));
+            Assert.Equal("abcde...", Utils.SubString("abcdefghij", 5));
+            Assert.Equal("abc", Utils.SubString("abc", 5));
+            Assert.Equal("中文...", Utils.SubString("中文字符测试", 5));
         }
 
         [Fact]
@@ -66,21 +69,34 @@ namespace Common.Tests
             Assert.Equal("a+b%2fc", Utils.UrlEncode("a b/c").ToLower());
             Assert.Equal("ZGR1", Utils.GetPinyinFirst("中国人1"));
             Assert.Equal("ZG", Utils.GetChineseSpell("中国"));
+            Assert.Equal("XX", Utils.GetChineseSpell("学习"));
+            Assert.Equal("A7?", Utils.getSpell("a") + Utils.getSpell("7") + Utils.getSpell("?"));
         }
 
         [Fact]
         public void MoneyToUpper_AmountsNegativesAndNonNumbers()
         {
-            Assert.Equal("壹仟贰佰叁拾肆圆伍角陆分", Utils.MoneyToUpper("1234.56"));
-            Assert.Equal("壹拾贰万叁仟肆佰伍拾陆圆", Utils.MoneyToUpper("123456"));
-            Assert.Equal("负伍圆", Utils.MoneyToUpper("-5"));
-            Assert.Equal("", Utils.MoneyToUpper("abc"));
+            var expected = new Dictionary<string, string>
+            {
+                ["1234.56"] = "壹仟贰佰叁拾肆圆伍角陆分", ["123456"] = "壹拾贰万叁仟肆佰伍拾陆圆", ["-5"] = "负伍圆",
+                ["10"] = "壹拾圆", ["100"] = "壹佰圆", ["1010"] = "壹仟零壹拾圆", ["1005"] = "壹仟零伍圆",
+                ["10001"] = "壹万零壹圆", ["10000"] = "壹万圆", ["1000000"] = "壹佰万圆", ["100100"] = "壹拾万零壹佰圆",
+                ["100000000"] = "壹亿圆", ["100000001"] = "壹亿零壹圆", ["123456789"] = "壹亿贰仟叁佰肆拾伍万陆仟柒佰捌拾玖圆",
+                ["12.5"] = "壹拾贰圆伍角", ["0.5"] = "伍角", ["100.5"] = "壹佰圆伍角", ["12.50"] = "壹拾贰圆伍角",
+                ["12.00"] = "壹拾贰圆", ["0.05"] = "伍分", ["-12.5"] = "负壹拾贰圆伍角", ["12.05"] = "壹拾贰圆零伍分",
+                ["12345"] = "壹万贰仟叁佰肆拾伍圆", ["abc"] = "", [""] = ""
+            };
+            foreach (var pair in expected)
+                Assert.Equal(pair.Value, Utils.MoneyToUpper(pair.Key));
         }
 
         [Fact]
         public void Bytes_FormatAndUnformat()
         {
             Assert.Equal("1.5 Kb", Utils.FormatBytes(1536));
+            Assert.Equal("1 MB", Utils.FormatBytes(1048576));
+            Assert.Equal("10 MB", Utils.FormatBytes(10485760));
+            Assert.Equal("1 GB", Utils.FormatBytes(1073741824));
             Assert.Equal(2048, Utils.UnFormatBytes("2 KB"));
             Assert.Equal(1572864, Utils.UnFormatBytes("1.5 MB"));
             Assert.Equal(7, Utils.UnFormatBytes("7"));
@@ -92,7 +108,7 @@ namespace Common.Tests
             Assert.Equal("1.2.3", Utils.SimpleVersion("1.2.3-beta"));
             Assert.Equal("", Utils.SimpleVersion("v1.2"));
             Assert.Equal(new List<string> { "a", "b" }, Utils.GetDistinctList(new List<string> { "a", "b", "a" }));
-            Assert.Equal("A", Utils.GetExceptionFullMessage(new Exception("A", new Exception("B"))));
+            Assert.Equal("A,B", Utils.GetExceptionFullMessage(new Exception("A", new Exception("B"))));
             Assert.Equal("", Utils.GetExceptionFullMessage(null));
             var start = new DateTime(2024, 3, 31);
             Assert.Equal(new DateTime(2024, 2, 29), Utils.GetDateWithRange(start, "month", DateTime.MinValue));
@@ -134,6 +150,8 @@ namespace Common.Tests
             string thumb = dir + "\\sub\\thumb.jpg";
             // libgdiplus saves under the literal backslash name, so only the result is checked here.
             Assert.True(Utils.ImageToThumbnail(src, thumb, 40, 40, "W"));
+            Assert.True(Utils.ImageToThumbnail(src, Path.Combine(dir, "out/th/t.png"), 40, 40, "W"));
+            Assert.Equal(new Size(40, 20), Image.FromFile(Path.Combine(dir, "out", "th", "t.png")).Size);
             Assert.False(Utils.ImageToThumbnail(src, "thumb.jpg", 40, 40, "W"));
         }
 
@@ -156,7 +174,8 @@ namespace Common.Tests
         {
             Assert.Equal("200", Utils.GetWebStatusCode(server.Url + "/ping"));
             Assert.Equal("200", Utils.GetWebStatusCode(server.Url + "/ping", "GET"));
-            Assert.Equal("Unavailable", Utils.GetWebStatusCode(server.Url + "/missing"));
+            Assert.Equal("404", Utils.GetWebStatusCode(server.Url + "/missing"));
+            Assert.Equal("Unavailable", Utils.GetWebStatusCode("http://127.0.0.1:1/none"));
             Assert.Equal("127.0.0.1", Utils.GetIpAddressByDns("127.0.0.1"));
             string dir = TempDir();
             using (var bmp = new Bitmap(8, 6)) { bmp.Save(Path.Combine(dir, "p.png"), ImageFormat.Png); }
