@@ -66,10 +66,11 @@ namespace Common
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(fullurl);
                 request.Method = "GET";
                 request.ContentType = ContentType;
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 Encoding encoding = Encoding;
-                StreamReader reader = new StreamReader(response.GetResponseStream(), encoding);
-                var Result = reader.ReadToEnd();
+                string Result;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding))
+                    Result = reader.ReadToEnd();
                 if (LogEnabled) logger.Debug(Result);//日志
                 var result = JsonConvert.DeserializeObject<T>(Result);
                 rmsg.Data = result;
@@ -110,10 +111,11 @@ namespace Common
                 byte[] buffer = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = buffer.Length;
                 request.GetRequestStream().Write(buffer, 0, buffer.Length);
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                 Encoding encoding = Encoding;
-                StreamReader reader = new StreamReader(response.GetResponseStream(), encoding);
-                var Result = reader.ReadToEnd();
+                string Result;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding))
+                    Result = reader.ReadToEnd();
                 if (LogEnabled) logger.Debug(Result);//日志
                 var result = JsonConvert.DeserializeObject<T>(Result);
                 rmsg.Data = result;
@@ -420,7 +422,7 @@ namespace Common
                 }
                 for (int i = 0; i < data.Rows.Count; ++i)
                 {
-                    IRow row = sheet.CreateRow(i + 1);
+                    IRow row = sheet.CreateRow(isColumnWritten ? i + 1 : i);
                     for (int j = 0; j < data.Columns.Count; ++j)
                     {
                         row.CreateCell(j).SetCellValue(data.Rows[i][j].ToString());
@@ -490,6 +492,8 @@ namespace Common
                     }
                     else
                     {
+                        for (j = 0; j < cellCount; ++j)
+                            data.Columns.Add();
                         startRow = sheet.FirstRowNum;
                     }
 
@@ -695,6 +699,9 @@ namespace Common
                                 switch (cell.CellType)
                                 {
                                     //读取单元格的值，并赋给ICell
+                                    case CellType.Numeric when DateUtil.IsCellDateFormatted(cell):
+                                        dr[j] = cell.DateCellValue?.ToString(isDateHasTime ? "yyyy-MM-dd HH:mm:ss" : "yyyy-MM-dd");
+                                        break;
                                     case CellType.Blank:
                                     case CellType.String:
                                     case CellType.Numeric:

@@ -101,6 +101,8 @@ namespace Common
         public void AccountInfo(out int userCount, out DateTime validDate)
         {
             var info = GetObject<Dictionary<string, object>>("AccountInfo");
+            if (info == null)
+                throw new Exception("获取账户信息失败");
             userCount = Convert.ToInt32(info["userCount"]);
             validDate = Convert.ToDateTime(info["validDate"]);
         }
@@ -268,7 +270,8 @@ namespace Common
             Dictionary<string, object> dic
 )
         {
-            // A failure comes back as an AjaxResult with success false and the reason in message.
+            // A failure comes back as an AjaxResult with success false and the reason in message:
+            // the server's, read with null data as default(T), or the exception's.
             try
             {
                 var body = GetHttpData(dic);
@@ -278,12 +281,13 @@ namespace Common
                     client.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
                     var text = client.UploadString(url + (url.Contains("?") ? "&" : "?") + "sign=" + sign, body);
                     HasNet = true;
-                    return JsonConvert.DeserializeObject<AjaxResult<T>>(text);
+                    return JsonConvert.DeserializeObject<AjaxResult<T>>(text, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
                 }
             }
             catch (Exception ex)
             {
-                HasNet = ex is System.Net.WebException && ((System.Net.WebException)ex).Response != null;
+                if (ex is System.Net.WebException)
+                    HasNet = ((System.Net.WebException)ex).Response != null;
                 logger.Error(ex);
                 return new AjaxResult<T> { success = false, message = ex.Message };
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -50,9 +51,17 @@ namespace Common.Tests
             agent.UserLogin("acc", "admin", "123456");
             Assert.Null(agent.SesstionId);
             Assert.True(NetworkDataAgentHelper.HasNet);
+            // Failures carry null data: the server's message stays and it still counts as answering.
+            var refused = agent.HttpPost<ulong>(server.Url + "/api", new Dictionary<string, object> { ["command"] = "CountItems" });
+            Assert.Equal("签名错误", refused.message);
+            Assert.True(NetworkDataAgentHelper.HasNet);
+            Assert.Equal("未登录", Agent().HttpPost<bool>(server.Url + "/api", new Dictionary<string, object> { ["command"] = "SetItem" }).message);
+            Assert.True(NetworkDataAgentHelper.HasNet);
             var none = new NetworkDataAgentHelper("http://127.0.0.1:1/api", "1.0.0", "Demo", LocalServer.Key);
             Assert.False(none.GetBool("CountItems"));
             Assert.False(NetworkDataAgentHelper.HasNet);
+            int users; DateTime valid;
+            Assert.Equal("获取账户信息失败", Assert.Throws<Exception>(() => none.AccountInfo(out users, out valid)).Message);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using System.Text;
 using Common;
 using NPOI.SS.UserModel;
 using NPOI.HSSF.UserModel;
+using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace Common.Tests
@@ -232,9 +233,12 @@ namespace Common.Tests
             Assert.True(http.UploadFile<Dictionary<string, object>>(server.Url + "/upload?name=up.txt", Path.Combine(dir, "up.txt")).Data["success"] is true);
             Assert.True(http.DownloadFile(server.Url + "/files/up.txt", Path.Combine(dir, "down.txt")).IsSuccess);
             Assert.Equal("文件内容", File.ReadAllText(Path.Combine(dir, "down.txt")));
-            Assert.Equal("9.9.9", http.HttpGet<UpdateHostData>(server.Url + "/hostdata").Data.ClientVersion);
-            var post = http.HttpPost<Dictionary<string, object>>(server.Url + "/behavior", "{\"action\":\"post\"}");
-            Assert.True(post.IsSuccess);
+            // The server answers with Content-Length and keeps the connection: calls in a row work.
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal("9.9.9", http.HttpGet<UpdateHostData>(server.Url + "/hostdata").Data.ClientVersion);
+                Assert.True(http.HttpPost<Dictionary<string, object>>(server.Url + "/behavior", "{\"action\":\"post\"}").IsSuccess);
+            }
             var missing = http.HttpGet<UpdateHostData>("http://127.0.0.1:1/none");
             Assert.False(missing.IsSuccess);
             Assert.False(missing.HasNet);
@@ -263,11 +267,31 @@ namespace Common.Tests
                 var back = excel.ExcelToDataTable("S1", true);
                 Assert.Equal("梨", back.Rows[1]["名称"]);
             }
+            string plain = Path.Combine(TempDir(), "plain" + ext);
+            using (var excel = new ExcelHelper(plain))
+                Assert.Equal(2, excel.DataTableToExcel(Sample(), "S1", false));
+            using (var excel = new ExcelHelper(plain))
+            {
+                var back = excel.ExcelToDataTable("S1", false);
+                Assert.Equal(2, back.Rows.Count);
+                Assert.Equal("苹果", back.Rows[0][0]);
+            }
             string file2 = Path.Combine(TempDir(), "npoi" + ext);
             NPOIHelper.DataTableToExcel(file2, Sample());
             var read = NPOIHelper.ExcelToDataTable(file2);
             Assert.Equal(2, read.Rows.Count);
             Assert.Equal("5", read.Rows[1]["数量"].ToString());
+            string dates = Path.Combine(TempDir(), "dates" + ext);
+            IWorkbook wb = ext == ".xls" ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
+            var sheet = wb.CreateSheet("S");
+            sheet.CreateRow(0).CreateCell(0).SetCellValue("日期");
+            var cell = sheet.CreateRow(1).CreateCell(0);
+            cell.SetCellValue(new DateTime(2024, 3, 4, 15, 16, 17));
+            cell.CellStyle = wb.CreateCellStyle();
+            cell.CellStyle.DataFormat = 0xf; // d-mmm-yy, a built-in date format
+            using (var fs = File.Create(dates)) wb.Write(fs);
+            Assert.Equal("2024-03-04", NPOIHelper.ExcelToDataTable(dates).Rows[0][0]);
+            Assert.Equal("2024-03-04 15:16:17", NPOIHelper.ExcelToDataTable(dates, true).Rows[0][0]);
         }
 
         [Fact]
