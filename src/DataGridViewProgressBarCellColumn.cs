@@ -1,5 +1,5 @@
 /*
- * A DataGridView cell that paints its value (0-100) as a bar in its progress-bar color with the
+ * A DataGridView cell that paints its value (any number, rounded to 0-100) as a bar in its progress-bar color with the
  * percentage over it, and a column that uses it as its template. The color comes from the second
  * constructor; the parameterless one leaves it as Color.Empty.
  */
@@ -47,9 +47,9 @@ namespace Common
         /// <param name="paintParts"></param>
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex, DataGridViewElementStates cellState, object value, object formattedValue, string errorText, DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
         {
-            int percent;
-            int.TryParse(System.Convert.ToString(value), out percent);
-            percent = System.Math.Max(0, System.Math.Min(100, percent));
+            double number;
+            double.TryParse(System.Convert.ToString(value), out number);
+            int percent = (int)System.Math.Max(0, System.Math.Min(100, System.Math.Round(number, System.MidpointRounding.AwayFromZero)));
             using (var back = new SolidBrush(cellStyle.BackColor))
             {
                 graphics.FillRectangle(back, cellBounds);

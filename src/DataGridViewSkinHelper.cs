@@ -53,7 +53,9 @@ namespace Common
         public static void StyleGrid(DataGridViewSkinEntry skin, DataGridView dgv)
         {
             dgv.EnableHeadersVisualStyles = false;
-            dgv.ColumnHeadersBorderStyle = skin.HeaderBorderStyle;
+            // Custom (the enum's zero, left by entries that set none) is refused by the grid.
+            if (skin.HeaderBorderStyle != DataGridViewHeaderBorderStyle.Custom)
+                dgv.ColumnHeadersBorderStyle = skin.HeaderBorderStyle;
             dgv.ColumnHeadersDefaultCellStyle.BackColor = ToColor(skin.HeaderBackColor);
             dgv.ColumnHeadersDefaultCellStyle.ForeColor = ToColor(skin.HeaderForeColor);
             dgv.RowsDefaultCellStyle.BackColor = ToColor(skin.RowBackColor1);

@@ -1,7 +1,7 @@
 /*
  * A TextBox that paints a hint string over its client area in a configurable color. Changing
  * either property invalidates the whole control, so the next paint shows the new hint. The hint is
- * drawn by intercepting the paint message before the base control handles it.
+ * drawn over an empty box once the base control has handled the paint message.
  */
 using System;
 using System.Windows.Forms;
@@ -76,10 +76,10 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void WndProc(ref Message m)
         {
-            // 0x0F is WM_PAINT. The hint is drawn first, and the message is then still passed to
-            // the base class for normal processing.
-            if (m.Msg == 0x0f) WmPaint(ref m);
+            // 0x0F is WM_PAINT. The base class paints the box first, and the hint is then drawn
+            // over it, so the base paint cannot cover it.
             base.WndProc(ref m);
+            if (m.Msg == 0x0f) WmPaint(ref m);
         }
 
         /// <summary>
@@ -89,9 +89,8 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void WmPaint(ref Message m)
         {
-            // The hint is drawn whenever the box is not focused, and also when it is focused but
-            // empty; only a focused box with text skips it.
-            if (Text.Length == 0 || (Text.Length > 0 && !Focused))
+            // The hint is drawn only while the box is empty, focused or not.
+            if (Text.Length == 0)
             {
                 using (Graphics graphics = CreateGraphics())
                 {

@@ -383,14 +383,14 @@ namespace Common
             // The items are boxed ints, which is what allows the direct (int) cast in the handler
             // below.
             this.cmbPageSize.Items.AddRange(new object[] { 5, 10, 50, 100, 200, 500 });
-            // The default size is selected before the handler is attached, so this first selection
-            // does not run SetUI. PageSize therefore stays as assigned, and it counts as 10 while
-            // it is still 0.
-            this.cmbPageSize.SelectedItem = this.cmbPageSize.Items[1];
+            // The default size is selected after the handler is attached, so this first selection
+            // sets PageSize to 10 and runs SetUI, which fills the labels and raises
+            // PageIndexChanged.
             this.cmbPageSize.SelectedIndexChanged += delegate (object _s, EventArgs _e) {
                 this.PageSize = (int) this.cmbPageSize.SelectedItem;
                 this.SetUI();
             };
+            this.cmbPageSize.SelectedItem = this.cmbPageSize.Items[1];
         }
 
         private int PageCount

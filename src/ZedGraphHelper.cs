@@ -62,12 +62,13 @@ namespace Common
                          };
 
         /// <summary>
-        /// Removes curves and axis titles but keeps the axis type and text labels until the next
-        /// draw sets them.
+        /// Removes curves, value and total texts and axis titles but keeps the axis type and text
+        /// labels until the next draw sets them.
         /// </summary>
         public void Clear()
         {
             ZedGraphControl.GraphPane.CurveList.Clear();
+            ZedGraphControl.GraphPane.GraphObjList.Clear();
             ZedGraphControl.AxisChange();
             ZedGraphControl.Invalidate();
             ZedGraphControl.GraphPane.XAxis.Title.Text = "";
@@ -169,16 +170,12 @@ namespace Common
                 // Fills each bar with a gradient from white to the series colour at a 360 degree
                 // angle.
                 bar.Bar.Fill = new Fill(Color.White, graphColor, 360f);
+            }
 
-                if (isShowValue)
-                {
-                    bar.Label.IsVisible = true;
-                    // ZedGraph 5 gives a curve's label no font of its own.
-                    bar.Label.FontSpec = new FontSpec();
-                    bar.Label.FontSpec.Size = 8;
-                    bar.Label.FontSpec.FontColor = graphColor;
-                    bar.Label.FontSpec.Angle = 0;
-                }
+            // A curve's Label is its legend entry; the values go into texts above the bars.
+            if (isShowValue)
+            {
+                BarItem.CreateBarLabels(ZedGraphControl.GraphPane, false, "G");
             }
 
             ZedGraphControl.Location = new Point(0, 55);
@@ -244,14 +241,6 @@ namespace Common
                 i++;
             }
 
-            BarItem bar = ZedGraphControl.GraphPane.AddBar(null, new double[] { (double)totalAmount }, null, ColorArray[0]);
-            bar.Bar.Fill.Type = FillType.None;
-            bar.Label.FontSpec = new FontSpec();
-            bar.Label.FontSpec.FontColor = Color.FromArgb(64, 64, 64);
-            bar.Label.FontSpec.Fill.Type = FillType.None;
-            bar.Label.FontSpec.Size = 13;
-            bar.Label.FontSpec.Family = "Microsoft YaHei";
-
             // The total is formatted with totalFormat, parsed back and shown with thousands
             // separators and no decimals. 12345.678 with "F2" gives "12345.68", then "12,346".
             // totalFormat must give text that double.Parse can read.
@@ -260,6 +249,11 @@ namespace Common
             ZedGraphControl.GraphPane.XAxis.Title.FontSpec.Size = 15;
             ZedGraphControl.GraphPane.XAxis.Title.FontSpec.Fill.Type = FillType.None;
             ZedGraphControl.GraphPane.XAxis.Title.FontSpec.Border.IsVisible = false;
+            // A pie-only pane draws no axis title (and a bar beside the slices would stop them
+            // drawing), so the total is drawn as text at the top of the chart in the title's font.
+            TextObj total = new TextObj(ZedGraphControl.GraphPane.XAxis.Title.Text, 0.5, 0, CoordType.ChartFraction, AlignH.Center, AlignV.Top);
+            total.FontSpec = ZedGraphControl.GraphPane.XAxis.Title.FontSpec.Clone();
+            ZedGraphControl.GraphPane.GraphObjList.Add(total);
 
             ZedGraphControl.AxisChange();
             ZedGraphControl.Invalidate();

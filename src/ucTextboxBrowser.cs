@@ -48,11 +48,12 @@ namespace Common
         }
 
         /// <summary>
-        /// Clearing the text raises TextChanged, so OnKeywordChanged fires as well. Tag is left as
-        /// it was, so a later GetValue still returns the earlier hidden value if one was set.
+        /// Clearing the text raises TextChanged, so OnKeywordChanged fires as well. Tag is cleared
+        /// too, so a later GetValue converts the empty text.
         /// </summary>
         private void label1_Click(object sender, EventArgs e)
         {
+            this.textBox.Tag = null;
             this.textBox.Text = "";
         }
 

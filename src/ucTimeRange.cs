@@ -2,9 +2,9 @@
  * Lets a user pick a reporting period from preset options and exposes it as TimeStart and TimeEnd.
  * Every option button shares rdo_CheckedChanged, which computes both bounds at the moment an
  * option becomes checked. That handler also enables the year and month lists or the two date
- * pickers only for the options that read them. Nothing is recomputed afterwards: the search button
- * and the year and month lists only raise OnTimeRangeChanged, so a handler sees the bounds from
- * the last computation. The Show properties hide individual options.
+ * pickers only for the options that read them. The search button and the year and month lists
+ * work the range out again for the checked option before they raise OnTimeRangeChanged, so a
+ * handler sees the bounds of what is shown. The Show properties hide individual options.
  */
 namespace Common
 {
@@ -49,6 +49,14 @@ namespace Common
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
+            foreach (Control control in this.flowLayoutPanel1.Controls)
+            {
+                RadioButton button = control as RadioButton;
+                if (button != null && button.Checked)
+                {
+                    this.rdo_CheckedChanged(button, e);
+                }
+            }
             if (this.OnTimeRangeChanged != null)
             {
                 this.OnTimeRangeChanged(sender, e);
@@ -172,7 +180,7 @@ namespace Common
                     this.TimeStart = new DateTime();
                     this.TimeEnd = new DateTime();
                 }
-                // Picker values are copied only when this option becomes checked, and they keep
+                // Picker values are copied when this option is checked or searched, and they keep
                 // their time-of-day part. Every other option produces bounds at midnight.
                 if (button == this.rdoZidingyi)
                 {

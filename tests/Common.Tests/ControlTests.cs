@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Common;
 using Xunit;
@@ -33,15 +34,19 @@ namespace Common.Tests
         [Fact]
         public void Skins_ColourHeadersRowsAndGrid()
         {
-            var dgv = new DataGridView();
+            var dgv = new DataGridView { ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single };
             DataGridViewSkinHelper.ApplyTheme(dgv, DataGridViewSkinHelper.DataGridViewThemeList[0]);
             Assert.False(dgv.EnableHeadersVisualStyles);
+            // The shipped entries set no border style (Custom), which .NET Framework refuses: it stays.
+            Assert.Equal(DataGridViewHeaderBorderStyle.Single, dgv.ColumnHeadersBorderStyle);
             Assert.Equal(Color.FromArgb(0x40, 0x40, 0x40), dgv.ColumnHeadersDefaultCellStyle.BackColor);
             Assert.Equal(Color.FromArgb(0x26, 0x26, 0x26), dgv.RowsDefaultCellStyle.BackColor);
             Assert.Equal(Color.FromArgb(0x40, 0x40, 0x40), dgv.AlternatingRowsDefaultCellStyle.BackColor);
             Assert.Equal(Color.FromArgb(0, 0, 0), dgv.GridColor);
             DataGridViewSkinHelper.ApplyDefaultTheme(dgv);
             Assert.Equal(Color.FromArgb(0x47, 0x52, 0x56), dgv.ColumnHeadersDefaultCellStyle.BackColor);
+            DataGridViewSkinHelper.StyleGrid(new DataGridViewSkinEntry { HeaderBorderStyle = DataGridViewHeaderBorderStyle.Raised }, dgv);
+            Assert.Equal(DataGridViewHeaderBorderStyle.Raised, dgv.ColumnHeadersBorderStyle);
         }
 
         [Fact]
@@ -51,7 +56,8 @@ namespace Common.Tests
             using (var form = UI.Show(range))
             {
                 int changes = 0;
-                range.OnTimeRangeChanged += (s, e) => changes++;
+                DateTime seenStart = DateTime.MinValue;
+                range.OnTimeRangeChanged += (s, e) => { changes++; seenStart = range.TimeStart; };
                 range.RangeName = "昨天";
                 Assert.Equal(DateTime.Now.Date.AddDays(-1), range.TimeStart);
                 range.RangeName = "本年";
@@ -67,6 +73,18 @@ namespace Common.Tests
                 range.RangeName = "月份";
                 Assert.Equal(new DateTime(DateTime.Now.Year, 12, 1), range.TimeStart);
                 Assert.Equal(new DateTime(DateTime.Now.Year, 12, 31), range.TimeEnd);
+
+                // The lists and the search button raise the range of what is shown.
+                range.RangeName = "年份";
+                year.SelectedIndex = 0;
+                Assert.Equal(new DateTime(DateTime.Now.Year - 10, 1, 1), seenStart);
+                range.RangeName = "月份";
+                month.SelectedItem = "2";
+                Assert.Equal(new DateTime(DateTime.Now.Year - 10, 2, 1), seenStart);
+                range.RangeName = "自定义";
+                ((DateTimePicker)range.Controls.Find("dtpStart", true)[0]).Value = new DateTime(2020, 5, 6);
+                UI.Click(range, "btnSearch");
+                Assert.Equal(new DateTime(2020, 5, 6), seenStart);
             }
         }
 
@@ -95,15 +113,17 @@ namespace Common.Tests
         [Fact]
         public void WinFormPager1_NavigatesAndReportsIndexSizeCount()
         {
-            var pager = new WinFormPager1 { RecordCount = 45, PageSize = 10 };
+            var pager = new WinFormPager1 { RecordCount = 128, PageSize = 10 };
+            var seen = new List<int[]>();
+            pager.PageIndexChanged += (i, s, c) => seen.Add(new[] { i, s, c });
             using (var form = UI.Show(pager))
             {
-                var seen = new List<int[]>();
-                pager.PageIndexChanged += (i, s, c) => seen.Add(new[] { i, s, c });
+                Assert.Equal(new[] { 1, 10, 13 }, seen[0]);
+                Assert.Equal("总共128条数据13页", pager.Controls.Find("labTotal", true)[0].Text);
                 UI.Click(pager, "btnLast");
+                Assert.Equal(new[] { 13, 10, 13 }, seen[seen.Count - 1]);
                 UI.Click(pager, "btnFirst");
-                Assert.Equal(new[] { 5, 10, 5 }, seen[0]);
-                Assert.Equal(new[] { 1, 10, 5 }, seen[seen.Count - 1]);
+                Assert.Equal(new[] { 1, 10, 13 }, seen[seen.Count - 1]);
                 pager.PageIndex = 0;
                 Assert.Equal(1, pager.PageIndex);
             }
@@ -119,6 +139,32 @@ namespace Common.Tests
             Assert.Equal(17, box.GetValue<int>());
             box.SetValue("abc");
             Assert.Equal(0, box.GetValue<int>());
+            box.SetValue("广州供应商", 99);
+            var clear = box.Controls.Find("label1", true)[0];
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(clear, new object[] { EventArgs.Empty });
+            Assert.Equal(0, box.GetValue<int>());
+        }
+
+        [Fact]
+        public void TextBoxEx_ShowsItsHintOnlyWhileEmpty()
+        {
+            var box = new TextBoxEx { Width = 200, EmptyTextTip = "请输入关键字", EmptyTextTipColor = Color.Red };
+            using (var form = UI.Show(box))
+            {
+                Func<int> redPixels = () =>
+                {
+                    box.Refresh();
+                    Application.DoEvents();
+                    using (var bmp = new Bitmap(box.Width, box.Height))
+                    {
+                        using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(box.PointToScreen(Point.Empty), Point.Empty, box.Size);
+                        return Enumerable.Range(0, bmp.Width * bmp.Height).Count(i => { var c = bmp.GetPixel(i % bmp.Width, i / bmp.Width); return c.R > 200 && c.G < 80 && c.B < 80; });
+                    }
+                };
+                Assert.True(redPixels() > 10);
+                box.Text = "abc";
+                Assert.Equal(0, redPixels());
+            }
         }
 
         [Fact]
@@ -130,7 +176,7 @@ namespace Common.Tests
             dt.Columns.Add("Cost", typeof(double));
             dt.Rows.Add("1月", 10.0, 4.0);
             dt.Rows.Add("2月", 12.0, 5.0);
-            var zed = new ZedGraphControl();
+            var zed = new ZedGraphControl { Width = 400, Height = 300 };
             var helper = new ZedGraphHelper(zed);
             helper.AxisChangeForLine(dt, "Month", new Dictionary<string, Color> { { "Sales", Color.Red } });
             Assert.Equal(2, zed.GraphPane.CurveList.Count);
@@ -138,15 +184,25 @@ namespace Common.Tests
             Assert.ThrowsAny<ArgumentException>(() => helper.AxisChangeForBar(dt, "NoSuch", false, new Dictionary<string, Color>()));
             helper.AxisChangeForBar(dt, "Month", true, new Dictionary<string, Color>());
             Assert.Equal(2, zed.GraphPane.CurveList.Count);
+            Assert.Equal(new[] { "10", "12", "4", "5" }, zed.GraphPane.GraphObjList.OfType<TextObj>().Select(t => t.Text).OrderBy(t => t, StringComparer.Ordinal));
+            helper.AxisChangeForBar(dt, "Month", false, new Dictionary<string, Color>());
+            Assert.Empty(zed.GraphPane.GraphObjList);
             Assert.Throws<ArgumentException>(() => helper.AxisChangeForPie(dt, "Month", "Sales", "F2"));
             var pie = new DataTable();
             pie.Columns.Add("Month", typeof(string));
             pie.Columns.Add("Sales", typeof(decimal));
             pie.Rows.Add("1月", 10m);
             pie.Rows.Add("2月", 12m);
+            helper.Clear();
             helper.AxisChangeForPie(pie, "Month", "Sales", "F2");
             Assert.Contains(zed.GraphPane.CurveList, c => c is PieItem && c.Label.Text == "1月: 45.45%");
-            Assert.Equal("22", zed.GraphPane.XAxis.Title.Text);
+            Assert.Equal("22", Assert.Single(zed.GraphPane.GraphObjList.OfType<TextObj>()).Text);
+            // The slices are drawn: the chart's middle column is not left white.
+            using (var image = (Bitmap)zed.GraphPane.GetImage())
+            {
+                var rect = zed.GraphPane.Chart.Rect;
+                Assert.NotEqual(Color.White.ToArgb(), image.GetPixel((int)(rect.X + rect.Width / 2), (int)(rect.Y + rect.Height * 0.35)).ToArgb());
+            }
         }
     }
 }

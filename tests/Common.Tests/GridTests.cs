@@ -52,7 +52,7 @@ namespace Common.Tests
             var column = new DataGridViewProgressBarColumn { Width = 200 };
             column.CellTemplate = new DataGridViewProgressBarCell(Color.FromArgb(255, 0, 200, 0));
             grid.Columns.Add(column);
-            grid.Rows.Add(new object[] { 50 });
+            grid.Rows.Add(new object[] { 33.3 });
             using (var form = UI.Show(grid))
             using (var bmp = new Bitmap(grid.Width, grid.Height))
             {
@@ -62,8 +62,9 @@ namespace Common.Tests
                 var cell = grid.GetCellDisplayRectangle(0, 0, false);
                 Assert.True(cell.Width > 100, cell.ToString());
                 int y = cell.Y + 4;
-                Assert.Equal(Color.FromArgb(255, 0, 200, 0), bmp.GetPixel(cell.X + 5, y));
-                Assert.NotEqual(Color.FromArgb(255, 0, 200, 0), bmp.GetPixel(cell.Right - 10, y));
+                // 33.3 is drawn as 33%: the bar ends a third of the way along.
+                Assert.Equal(Color.FromArgb(255, 0, 200, 0), bmp.GetPixel(cell.X + (cell.Width - 5) * 30 / 100, y));
+                Assert.NotEqual(Color.FromArgb(255, 0, 200, 0), bmp.GetPixel(cell.X + (cell.Width - 5) * 37 / 100, y));
             }
         }
 
