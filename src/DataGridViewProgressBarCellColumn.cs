@@ -1,7 +1,7 @@
 /*
- * A DataGridView cell that paints its value (any number, rounded to 0-100) as a bar in its progress-bar color with the
- * percentage over it, and a column that uses it as its template. The color comes from the second
- * constructor; the parameterless one leaves it as Color.Empty.
+ * A DataGridView cell that paints its value (any number, rounded to 0-100) as a bar in its
+ * progress-bar color with the percentage over it, and a column that uses it as its template. The
+ * color comes from the second constructor; the parameterless one leaves it as Color.Empty.
  */
 using System.Drawing;
 using System.Windows.Forms;
