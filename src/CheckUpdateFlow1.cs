@@ -29,7 +29,7 @@ namespace Common
             Version latest;
             if (hostData == null || !Version.TryParse(hostData.ClientVersion, out latest))
                 message = "无法获取更新信息";
-            else if (latest > new Version(Application.ProductVersion))
+            else if (latest > new Version(Utils.SimpleVersion(Application.ProductVersion)))
                 message = "发现新版本 " + hostData.ClientVersion + "，下载地址：" + hostData.ClientPackageUrl;
             else
                 message = "当前已是最新版本";

@@ -90,6 +90,12 @@ namespace Common.Tests
             UseServerHostData();
             Assert.Equal("9.9.9", Behavior.Instance.GetNewHostData().ClientVersion);
             Assert.Equal(server.Url, CheckUpdateFlow1.Instance.ServerUrl);
+            // Built by the dotnet SDK in a git checkout, the product version here is "1.0.0+<commit>".
+            var closeBox = new Timer { Interval = 100 };
+            closeBox.Tick += (s, e) => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Text == "检查更新")?.Close();
+            closeBox.Start();
+            Assert.StartsWith("发现新版本 9.9.9", CheckUpdateFlow1.Instance.Update("ShowUpdate"));
+            closeBox.Dispose();
             Behavior.Instance.Send("打开药品窗口", "A001");
             Assert.Contains(server.Server.Behaviors, b => (string)b["action"] == "打开药品窗口" && (string)b["content"] == "A001");
         }
