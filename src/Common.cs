@@ -100,7 +100,7 @@ namespace Common
             {
                 string fullurl = (BaseUrl + url).Replace(@"\", "/").Replace("//", "/").Replace(@"http:/", "http://").Replace(@"https:/", "https://");
                 if (LogEnabled) logger.Debug(fullurl);//日志
-                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Ssl3;
+                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(fullurl);
                 request.Method = "POST";
                 request.ContentType = ContentType;
@@ -110,7 +110,8 @@ namespace Common
                 }
                 byte[] buffer = Encoding.UTF8.GetBytes(data);
                 request.ContentLength = buffer.Length;
-                request.GetRequestStream().Write(buffer, 0, buffer.Length);
+                using (Stream requestStream = request.GetRequestStream())
+                    requestStream.Write(buffer, 0, buffer.Length);
                 Encoding encoding = Encoding;
                 string Result;
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
@@ -144,8 +145,8 @@ namespace Common
             {
                 string fullurl = (BaseUrl + url).Replace(@"\", "/").Replace("//", "/").Replace(@"http:/", "http://").Replace(@"https:/", "https://");
                 if (LogEnabled) logger.Debug(fullurl);//日志
-                WebClient wc = new WebClient();
-                wc.DownloadFile(fullurl, filepath);
+                using (WebClient wc = new WebClient())
+                    wc.DownloadFile(fullurl, filepath);
                 rmsg.Data = true;
                 rmsg.IsSuccess = true;
                 return rmsg;
@@ -172,8 +173,9 @@ namespace Common
             {
                 string fullurl = (BaseUrl + url).Replace(@"\", "/").Replace("//", "/").Replace(@"http:/", "http://").Replace(@"https:/", "https://");
                 if (LogEnabled) logger.Debug(fullurl);//日志
-                WebClient wc = new WebClient();
-                var data = wc.DownloadData(fullurl);
+                byte[] data;
+                using (WebClient wc = new WebClient())
+                    data = wc.DownloadData(fullurl);
                 rmsg.Data = data;
                 rmsg.IsSuccess = true;
                 return rmsg;
@@ -201,7 +203,7 @@ namespace Common
             {
                 string fullurl = (BaseUrl + url).Replace(@"\", "/").Replace("//", "/").Replace(@"http:/", "http://").Replace(@"https:/", "https://");
                 if (LogEnabled) logger.Debug(fullurl);//日志
-                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12 | SecurityProtocolType.Ssl3;
+                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 var buffer = File.ReadAllBytes(filepath);
                 var mre = new ManualResetEvent(false);
                 WebClient wc = new WebClient();
@@ -676,7 +678,7 @@ namespace Common
                     //创建列
                     for (int i = 0; i < columns; i++)
                     {
-                        System.Data.DataColumn dc = new DataColumn(header.GetCell(i).ToString(), typeof(string));
+                        System.Data.DataColumn dc = new DataColumn(header.GetCell(i)?.ToString(), typeof(string));
                         dt.Columns.Add(dc);
                     }
 
@@ -715,7 +717,7 @@ namespace Common
                     }
 
                 }
-                catch (Exception ex) { }
+                catch (Exception ex) { throw new Exception("读取Excel失败：" + ex.Message, ex); }
             }
 
             return dt;

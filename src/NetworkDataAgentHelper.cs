@@ -37,12 +37,10 @@ namespace Common
         public NetworkDataAgentHelper(string serverAddress, string clientVersion, string clientProduct, string requestSignKey)
         {
             BaseUrl = serverAddress;
-            // Version and product are per instance, so two helpers built with different values
-            // keep them apart.
+            // Version, product and signing key are per instance, so two helpers built with
+            // different values keep them apart.
             ClientVersion = clientVersion;
             ClientProduct = clientProduct;
-            // RequestSignKey is static, so each new instance replaces the key seen by every other
-            // instance in the process.
             RequestSignKey = requestSignKey;
 
         }
@@ -130,7 +128,7 @@ namespace Common
         /// <summary>
         ///  请求签名密钥【平台端提供key 服务站点不记 以防修改数据】
         /// </summary>
-        private static string RequestSignKey { get; set; }
+        private string RequestSignKey { get; set; }
 
         /// <summary>
         /// 对请求进行处理包括加密

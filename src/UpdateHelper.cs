@@ -74,7 +74,7 @@ namespace Common
         public UpdateHelper(UpdateHostData hostData)
         {
             this._HostData = hostData;
-            if (hostData != null)
+            if (hostData != null && hostData.ClientUnit != null)
             {
                 UpdateHostDataUnit unit = hostData.ClientUnit;
                 this._UpgradePackageFile = Path.Combine(TEMP_PATH, unit.FileName);

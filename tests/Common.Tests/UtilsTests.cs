@@ -125,6 +125,8 @@ namespace Common.Tests
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "abc");
             Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Utils.GetFileMD5(file));
+            using (File.OpenRead(file))
+                Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Utils.GetFileMD5(file));
             Assert.False(Utils.FileIsUsing(file));
             File.Delete(file);
         }
@@ -239,6 +241,8 @@ namespace Common.Tests
                 Assert.Equal("9.9.9", http.HttpGet<UpdateHostData>(server.Url + "/hostdata").Data.ClientVersion);
                 Assert.True(http.HttpPost<Dictionary<string, object>>(server.Url + "/behavior", "{\"action\":\"post\"}").IsSuccess);
             }
+            // A POST leaves the process on TLS 1.2 alone, with no SSL 3 or old TLS.
+            Assert.Equal(SecurityProtocolType.Tls12, ServicePointManager.SecurityProtocol);
             var missing = http.HttpGet<UpdateHostData>("http://127.0.0.1:1/none");
             Assert.False(missing.IsSuccess);
             Assert.False(missing.HasNet);
@@ -292,6 +296,13 @@ namespace Common.Tests
             using (var fs = File.Create(dates)) wb.Write(fs);
             Assert.Equal("2024-03-04", NPOIHelper.ExcelToDataTable(dates).Rows[0][0]);
             Assert.Equal("2024-03-04 15:16:17", NPOIHelper.ExcelToDataTable(dates, true).Rows[0][0]);
+            // An empty header cell gives a column of its own; repeated names fail instead of giving a part.
+            sheet.GetRow(0).CreateCell(2).SetCellValue("数量");
+            using (var fs = File.Create(dates)) wb.Write(fs);
+            Assert.Equal(3, NPOIHelper.ExcelToDataTable(dates).Columns.Count);
+            sheet.GetRow(0).CreateCell(1).SetCellValue("数量");
+            using (var fs = File.Create(dates)) wb.Write(fs);
+            Assert.ThrowsAny<Exception>(() => NPOIHelper.ExcelToDataTable(dates));
         }
 
         [Fact]
