@@ -112,7 +112,8 @@ namespace Common
                 //绘制图片
                 e.Graphics.DrawImage(img, e.Bounds.Left + 1, e.Bounds.Top + (e.Bounds.Height - 24) / 2, 24, 24);
                 //绘制文本
-                e.Graphics.DrawString(txt, this.Font, new SolidBrush(color), e.Bounds.Left + 28, e.Bounds.Top + (e.Bounds.Height - this.Font.Height) / 2);//画出该区域上的文本
+                using (Brush brush = new SolidBrush(color))
+                    e.Graphics.DrawString(txt, this.Font, brush, e.Bounds.Left + 28, e.Bounds.Top + (e.Bounds.Height - this.Font.Height) / 2);//画出该区域上的文本
             }
             catch { }
         }
@@ -126,6 +127,9 @@ namespace Common
             nativeCombo.AssignHandle(hwnd);
             nativeCombo.MouseDown += bg;
             init = true;
+            // A tip set before the handle existed is sent now.
+            if (!string.IsNullOrEmpty(_emptyTextTip))
+                NativeMethods.SendMessage(hwnd, NativeMethods.CB_SETCUEBANNER, IntPtr.Zero, _emptyTextTip);
         }
 
         protected override void OnDropDown(EventArgs e)
@@ -144,7 +148,7 @@ namespace Common
             set
             {
                 _emptyTextTip = value;
-                // Before the control is created, the value is only stored.
+                // Before the control is created, the value is only stored; OnHandleCreated sends it.
                 if (this.Created)
                 {
                     NativeMethods.SendMessage(this.Handle, NativeMethods.CB_SETCUEBANNER, IntPtr.Zero, value);
@@ -216,7 +220,8 @@ namespace Common
                 {
                     // The mark is centred using the font height as its width. For a button at left
                     // 100 that is 17 wide with a 12-pixel font: 100 + (17-12)/2 = 102.
-                    g.DrawString("×", this.Font, new SolidBrush(Color.FromArgb(230, 230, 230)), dict[key].Left + (dict[key].Width - this.Font.Height) / 2, dict[key].Top + 3);//与绘制下拉框同理，根据记录的矩形，绘制字符串“×”
+                    using (Brush brush = new SolidBrush(Color.FromArgb(230, 230, 230)))
+                        g.DrawString("×", this.Font, brush, dict[key].Left + (dict[key].Width - this.Font.Height) / 2, dict[key].Top + 3);//与绘制下拉框同理，根据记录的矩形，绘制字符串“×”
                 }
                 else
                 {

@@ -1,8 +1,7 @@
 /*
  * Label that draws orange-red border segments in its Paint handler: a top line, a right line and a
- * bottom line, plus top-right, bottom-right and bottom-left quarter arcs. All coordinates are
- * offset by the label's Left and Top. RoundSize sets both the inset of the lines and the radius of
- * the arcs.
+ * bottom line, plus top-right, bottom-right and bottom-left quarter arcs, in the label's own
+ * client coordinates. RoundSize sets both the inset of the lines and the radius of the arcs.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -34,35 +33,36 @@ namespace Common
 
         private void RoundLabel_Paint(object sender, PaintEventArgs e)
         {
+            // One pen serves all six segments and is released after the paint.
+            Pen pen = new Pen(Color.OrangeRed);
             //顶部横线坐标
             Point[] FourPoint = new Point[2];
-            // For a label at Left 10, Top 20, Width 100 and RoundSize 2, this line runs at y 22
-            // from x 10 to 110.
-            FourPoint[0] = new Point(this.Left, this.Top + roundSize);
-            FourPoint[1] = new Point(this.Left + this.Width, this.Top + roundSize);
-            e.Graphics.DrawLines(new Pen(Color.OrangeRed), FourPoint);
+            // For a label 100 wide with RoundSize 2, this line runs at y 2 from x 0 to 100.
+            FourPoint[0] = new Point(0, roundSize);
+            FourPoint[1] = new Point(this.Width, roundSize);
+            e.Graphics.DrawLines(pen, FourPoint);
             //绘制右上圆角
-            Rectangle rect = new Rectangle(this.Left + this.Width - roundSize * 2, this.Top, roundSize * 2, roundSize * 2);
+            Rectangle rect = new Rectangle(this.Width - roundSize * 2, 0, roundSize * 2, roundSize * 2);
             // A start of 270 with a 90-degree sweep traces the top-right quarter. The later calls
             // start at 0 for bottom-right and 90 for bottom-left.
-            e.Graphics.DrawArc(new Pen(Color.OrangeRed), rect, 270, 90);
+            e.Graphics.DrawArc(pen, rect, 270, 90);
 
             //右侧竖线坐标
-            FourPoint[0] = new Point(this.Left + this.Width - roundSize, this.Top + roundSize);
-            FourPoint[1] = new Point(this.Left + this.Width - roundSize, this.Top + this.Height - roundSize);
-            e.Graphics.DrawLines(new Pen(Color.OrangeRed), FourPoint);
+            FourPoint[0] = new Point(this.Width - roundSize, roundSize);
+            FourPoint[1] = new Point(this.Width - roundSize, this.Height - roundSize);
+            e.Graphics.DrawLines(pen, FourPoint);
             //绘制右下角圆角
-            rect = new Rectangle(this.Left + this.Width - roundSize * 2, this.Top + this.Height - roundSize * 2, roundSize * 2, roundSize * 2);
-            e.Graphics.DrawArc(new Pen(Color.OrangeRed), rect, 0, 90);
+            rect = new Rectangle(this.Width - roundSize * 2, this.Height - roundSize * 2, roundSize * 2, roundSize * 2);
+            e.Graphics.DrawArc(pen, rect, 0, 90);
 
             //底部横线
-            FourPoint[0] = new Point(this.Left, this.Top + Height - roundSize);
-            FourPoint[1] = new Point(this.Left + this.Width - roundSize, this.Top + Height - roundSize);
-            e.Graphics.DrawLines(new Pen(Color.OrangeRed), FourPoint);
+            FourPoint[0] = new Point(0, Height - roundSize);
+            FourPoint[1] = new Point(this.Width - roundSize, Height - roundSize);
+            e.Graphics.DrawLines(pen, FourPoint);
             //绘制左下角圆角
-            rect = new Rectangle(this.Left, this.Top + this.Height - roundSize * 2, roundSize * 2, roundSize * 2);
-            e.Graphics.DrawArc(new Pen(Color.OrangeRed), rect, 90, 90);
-
+            rect = new Rectangle(0, this.Height - roundSize * 2, roundSize * 2, roundSize * 2);
+            e.Graphics.DrawArc(pen, rect, 90, 90);
+            pen.Dispose();
 
         }
 

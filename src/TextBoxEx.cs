@@ -42,7 +42,7 @@ namespace Common
         /// <summary>
         /// 空的文本提示颜色
         /// </summary>
-        [DefaultValue(typeof(Color), "DarkGray")]
+        [DefaultValue(typeof(Color), "160, 160, 160")]
         public Color EmptyTextTipColor
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -150,13 +150,15 @@ namespace Common
             if (File.Exists(filePath) == false) return null;
             try
             {
-                FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                MemoryStream ms = new MemoryStream();
-                ms.SetLength(fs.Length);
-                fs.Read(ms.GetBuffer(), 0, (int)fs.Length);
-                ms.Flush();
-                fs.Close();
-                return ms;
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                {
+                    MemoryStream ms = new MemoryStream();
+                    ms.SetLength(fs.Length);
+                    fs.Read(ms.GetBuffer(), 0, (int)fs.Length);
+                    ms.Flush();
+                    fs.Close();
+                    return ms;
+                }
             }
             catch (Exception ex)
             {

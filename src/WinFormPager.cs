@@ -4,8 +4,9 @@
  * page count is derived on demand from record count and page size, and the current page is clamped
  * to it on every read and write. Navigation works through the page list: the buttons change its
  * selection, its change handler stores PageIndex and raises PageChanged, and SetPagerButtons then
- * refreshes the labels and the enabled buttons. Load builds both lists, and after that the page
- * list is rebuilt only when the page size changes, not when RecordCount changes.
+ * refreshes the labels and the enabled buttons. Load builds both lists; after that the page
+ * list is rebuilt when the page size changes, and RecordCount rebuilds it and the labels without
+ * raising PageChanged.
  */
 namespace Common
 {
@@ -20,11 +21,11 @@ namespace Common
     public partial class WinFormPager : UserControl
     {
         /// <summary>
-        /// Holds the summary template until SetPagerText substitutes the record count into it.
+        /// Holds the summary template; SetPagerText shows it with the record count substituted.
         /// </summary>
-        private string _PagerText;
+        private string _PagerText = "共 {recordCount} 条记录 ";
         private int _PageIndex;
-        private int _PageSize;
+        private int _PageSize = 100;
         private int _RecordCount;
         private IContainer components;
         private Button btnFirst;
@@ -46,17 +47,14 @@ namespace Common
         }
 
         /// <summary>
-        /// Setting SelectedIndex runs cmbPageIndex_SelectedIndexChanged, which already stores
-        /// PageIndex and raises PageChanged. The CustomEvent call after it then raises PageChanged
-        /// a second time, with the button as sender. The other three buttons follow the same
-        /// pattern.
+        /// Setting SelectedIndex runs cmbPageIndex_SelectedIndexChanged, which stores PageIndex and
+        /// raises PageChanged once. The other three buttons follow the same pattern.
         /// </summary>
         private void btnFirst_Click(object sender, EventArgs e)
         {
             if (this.cmbPageIndex.SelectedIndex != 0)
             {
                 this.cmbPageIndex.SelectedIndex = 0;
-                this.CustomEvent(sender, e);
             }
         }
 
@@ -70,7 +68,6 @@ namespace Common
             if (this.cmbPageIndex.SelectedIndex != num2)
             {
                 this.cmbPageIndex.SelectedIndex = num2;
-                this.CustomEvent(sender, e);
             }
         }
 
@@ -80,7 +77,6 @@ namespace Common
             if (num < (this.cmbPageIndex.Items.Count - 1))
             {
                 this.cmbPageIndex.SelectedIndex = num + 1;
-                this.CustomEvent(sender, e);
             }
         }
 
@@ -90,7 +86,6 @@ namespace Common
             if (num > 0)
             {
                 this.cmbPageIndex.SelectedIndex = num - 1;
-                this.CustomEvent(sender, e);
             }
         }
 
@@ -141,8 +136,7 @@ namespace Common
 
         /// <summary>
         /// Uses ceiling division: 25 records at 10 per page gives (25 + 9) / 10 = 3 pages, and 0
-        /// records give 0 pages. A page size of 0 or less, as before PageSize is first set, is
-        /// written back into the field as 10.
+        /// records give 0 pages. A page size of 0 or less is written back into the field as 10.
         /// </summary>
         protected int GetPageCount()
         {
@@ -311,12 +305,11 @@ namespace Common
             try
             {
                 // Assigning SelectedIndex fires the page list's change handler when the index
-                // differs. The empty catch swallows the out-of-range error raised when the list
-                // has fewer items than the page number, as happens before SetPagerIndexItems has
-                // run.
+                // differs. The catch takes only the out-of-range error raised when the list has
+                // fewer items than the page number, as happens before SetPagerIndexItems has run.
                 this.cmbPageIndex.SelectedIndex = this.PageIndex - 1;
             }
-            catch
+            catch (ArgumentOutOfRangeException)
             {
             }
             // With one page or fewer and IsHidePagerOnOnePage set, the whole bar is hidden,
@@ -399,11 +392,10 @@ namespace Common
 
         private void SetPagerText()
         {
-            // Replace overwrites the stored template, so after the first call the {recordCount}
-            // placeholder is gone, and later counts are not shown unless PagerText is assigned
-            // again. A null PagerText makes Replace throw NullReferenceException.
-            this._PagerText = this._PagerText.Replace("{recordCount}", this._RecordCount.ToString());
-            this.lblPager.Text = this._PagerText;
+            // The template is kept, so a later record count is shown through the same
+            // {recordCount} placeholder. A null PagerText makes Replace throw
+            // NullReferenceException.
+            this.lblPager.Text = this._PagerText.Replace("{recordCount}", this._RecordCount.ToString());
         }
 
         /// <summary>
@@ -465,8 +457,7 @@ namespace Common
             }
             set
             {
-                // Zero or negative becomes 100. The field stays 0 until this setter runs, and in
-                // that state GetPageCount substitutes 10.
+                // Zero or negative becomes 100, the size the field starts with.
                 this._PageSize = (value <= 0) ? 100 : value;
             }
         }
@@ -481,8 +472,14 @@ namespace Common
             set
             {
                 // Zero or negative becomes 1, so once RecordCount is set there is always at least
-                // one page.
+                // one page. The summary, the page list and the buttons follow the new count; the
+                // page list is rebuilt with its handler detached, so no PageChanged is raised.
                 this._RecordCount = (value <= 0) ? 1 : value;
+                this.SetPagerText();
+                this.cmbPageIndex.SelectedIndexChanged -= new EventHandler(this.cmbPageIndex_SelectedIndexChanged);
+                this.SetPagerIndexItems();
+                this.cmbPageIndex.SelectedIndexChanged += new EventHandler(this.cmbPageIndex_SelectedIndexChanged);
+                this.SetPagerButtons();
             }
         }
 

@@ -367,10 +367,15 @@ namespace Common
             ZedGraphControl.GraphPane.X2Axis.Title.FontSpec.FontColor = Color.DarkViolet;
         }
 
+        /// <summary>
+        /// One generator for all picks, so series coloured in quick succession still differ.
+        /// </summary>
+        private static readonly Random random = new Random();
+
         private Color GetRandomColor()
         {
             // Picks one palette entry at random.
-            return ColorArray[new Random().Next(ColorArray.Length)];
+            return ColorArray[random.Next(ColorArray.Length)];
         }
     }
 }

@@ -104,9 +104,38 @@ namespace Common.Tests
                 Assert.Equal(9, pager.PageIndex);
                 UI.Click(pager, "btnFirst");
                 Assert.Equal(1, pager.PageIndex);
-                Assert.True(raised >= 4);
+                Assert.Equal(4, raised);
                 pager.PageIndex = 50;
                 Assert.Equal(10, pager.PageIndex);
+                // A new count after Load rebuilds the page list and the labels.
+                pager.RecordCount = 250;
+                Assert.Equal("条/25页", pager.Controls.Find("labYe", true)[0].Text);
+                Assert.Equal(25, ((ComboBox)pager.Controls.Find("cmbPageIndex", true)[0]).Items.Count);
+                UI.Click(pager, "btnLast");
+                Assert.Equal(25, pager.PageIndex);
+            }
+            // Left at their declared defaults, the summary and the page size still apply.
+            var plain = new WinFormPager { RecordCount = 250 };
+            using (var form = UI.Show(plain))
+            {
+                Assert.Equal("共 250 条记录 ", plain.Controls.Find("lblPager", true)[0].Text);
+                Assert.Equal("条/3页", plain.Controls.Find("labYe", true)[0].Text);
+                plain.RecordCount = 420;
+                Assert.Equal("共 420 条记录 ", plain.Controls.Find("lblPager", true)[0].Text);
+            }
+        }
+
+        [Fact]
+        public void RoundLabel_DrawsItsBorderWhereverItSits()
+        {
+            var label = new RoundLabel { Location = new Point(60, 40), Size = new Size(40, 30), BackColor = Color.White };
+            using (var form = UI.Show(label))
+            using (var bmp = new Bitmap(label.Width, label.Height))
+            {
+                label.Refresh();
+                Application.DoEvents();
+                using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(label.PointToScreen(Point.Empty), Point.Empty, label.Size);
+                Assert.Equal(Color.OrangeRed.ToArgb(), bmp.GetPixel(20, 2).ToArgb());
             }
         }
 
