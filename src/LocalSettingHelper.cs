@@ -195,6 +195,7 @@ namespace Common
             else
             {
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Icon);
+                ms.Position = 0;
                 hico = new Icon(ms);
             }
             return hico;

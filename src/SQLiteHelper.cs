@@ -27,12 +27,13 @@ namespace Common
         public object locker = new object();
         /// <summary>
         /// Created in the constructor but not opened until the first Open; Close disposes it and
-        /// sets it to null.
+        /// sets it to null, and the next Open creates it again from connectionString.
         /// </summary>
         private SQLiteConnection conn;
+        private string connectionString;
         /// <summary>
         /// Shared by TransactionBegin, TransactionCommit and TransactionRollback; each
-        /// TransactionBegin replaces it, and neither commit nor rollback clears it.
+        /// TransactionBegin replaces it, and commit and rollback clear it.
         /// </summary>
         private SQLiteTransaction transaction;//事务对象
         /// <summary>
@@ -89,6 +90,8 @@ namespace Common
             if (conn != null && transaction != null)
             {
                 transaction.Commit();
+                transaction.Dispose();
+                transaction = null;
             }
         }
         /// <summary>
@@ -99,6 +102,8 @@ namespace Common
             if (conn != null && transaction != null)
             {
                 transaction.Rollback();
+                transaction.Dispose();
+                transaction = null;
             }
         }
         #endregion
@@ -137,6 +142,7 @@ namespace Common
             {
                 connStr += ";Password=" + dbPwd;
             }
+            connectionString = connStr;
             conn = new SQLiteConnection(connStr);
             this.LogEnabled = logEnabled;
             this.LONG_QUERY_TIME = longQueryTime;
@@ -156,6 +162,8 @@ namespace Common
             // the command timeout, in seconds, for commands created afterwards.
             if (this.conn == null || this.conn.State != ConnectionState.Open)
             {
+                if (this.conn == null)
+                    this.conn = new SQLiteConnection(this.connectionString);
                 this.conn.Open();
                 this.conn.DefaultTimeout = 100;
             }
@@ -235,6 +243,10 @@ namespace Common
                     logger.Error(ex);
                     throw;
                 }
+                finally
+                {
+                    adapter.Dispose();
+                }
 
                 return dt;
 
@@ -307,6 +319,10 @@ namespace Common
                     logger.Error(ex);
                     throw;
                 }
+                finally
+                {
+                    cmd.Dispose();
+                }
             }
         }
 
@@ -371,6 +387,10 @@ namespace Common
                     logger.Error(ex);
                     throw;
                 }
+                finally
+                {
+                    cmd.Dispose();
+                }
             }
         }
 
@@ -433,6 +453,10 @@ namespace Common
                     logger.Error(ex);
                     throw;
                 }
+                finally
+                {
+                    cmd.Dispose();
+                }
             }
         }
 
@@ -481,12 +505,15 @@ namespace Common
                     }
                     catch (Exception ex)
                     {
-                        // Any failure rolls back every statement and returns 0 instead of
-                        // throwing, so a caller cannot tell a failed run from one that changed no
-                        // rows.
+                        // Any failure rolls back every statement and is logged and rethrown, as in
+                        // the other Execute methods.
                         logger.Error(ex);
                         transaction.Rollback();
-                        num = 0;
+                        throw;
+                    }
+                    finally
+                    {
+                        command.Dispose();
                     }
                 }
             }

@@ -41,6 +41,8 @@ namespace Common.Tests
             Assert.Null(db.ExecuteScalar("select Name from T where Id=99"));
             DataTable dt = db.ExecuteDataTable("select Name from T order by Id");
             Assert.Equal(new[] { "a", "c" }, new[] { dt.Rows[0][0], dt.Rows[1][0] });
+            db.Close();
+            Assert.Equal(2L, db.ExecuteScalar("select count(1) from T"));
         }
 
         [Fact]
@@ -54,7 +56,7 @@ namespace Common.Tests
             Assert.Equal(0L, db.ExecuteScalar("select count(1) from T"));
 
             Assert.Equal(2, db.ExecuteTransaction(new List<string> { "insert into T (Name) values ('y')", "insert into T (Name) values ('z')" }));
-            Assert.Equal(0, db.ExecuteTransaction(new List<string> { "insert into T (Name) values ('w')", "insert into Missing values (1)" }));
+            Assert.ThrowsAny<System.Data.Common.DbException>(() => db.ExecuteTransaction(new List<string> { "insert into T (Name) values ('w')", "insert into Missing values (1)" }));
             Assert.Equal(2L, db.ExecuteScalar("select count(1) from T"));
         }
 
