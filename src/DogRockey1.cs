@@ -83,11 +83,11 @@ namespace Common
         public static extern int R1_Write(System.IntPtr handle, short wOffset, short wLength, Byte[] buf, ref short len, Byte bType);
 
         /// <summary>
-        /// pubkey and prikey are passed as immutable .NET strings marshalled as ANSI copies. Any
-        /// text the native side writes into them is never seen by the caller.
+        /// pubkey and prikey are buffers the native side writes the generated keys into, so the
+        /// caller reads them afterwards.
         /// </summary>
         [DllImport("System.Data.One.dll")]
-        public static extern int R1_GenRSAKey(System.IntPtr handle, Byte bFlag, Byte id, String pubkey, String prikey);
+        public static extern int R1_GenRSAKey(System.IntPtr handle, Byte bFlag, Byte id, StringBuilder pubkey, StringBuilder prikey);
 
         [DllImport("System.Data.One.dll")]
         public static extern int R1_SetRSAKey(System.IntPtr handle, Byte bFlag, Byte id, String pubkey, String prikey);
@@ -115,7 +115,7 @@ namespace Common
         public static extern int R1_LEDControl(System.IntPtr handle, byte bFlag);
 
         [DllImport("System.Data.One.dll")]
-        public static extern char[] R1_GetErrInfo(int dwError);
+        public static extern IntPtr R1_GetErrInfo(int dwError);
 
         [DllImport("System.Data.One.dll")]
         public static extern int R1_ResetUserPin(System.IntPtr handle);
@@ -243,7 +243,7 @@ namespace Common
                 return "未找到加密狗";
             try
             {
-                return new string(R1_GetErrInfo(retcode));
+                return Marshal.PtrToStringAnsi(R1_GetErrInfo(retcode));
             }
             catch (Exception)
             {

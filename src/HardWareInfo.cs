@@ -233,7 +233,7 @@ namespace Common
                 foreach (var adapter in NetworkInterface.GetAllNetworkInterfaces())
                 {
                     // Only Ethernet adapters whose status is Up are read; wireless, loopback and
-                    // disconnected adapters are skipped.
+                    // disconnected adapters are skipped. One with an IPv4 address adds its MAC once.
                     if (adapter.NetworkInterfaceType == NetworkInterfaceType.Ethernet //以太网
                         && adapter.OperationalStatus == OperationalStatus.Up)//可用的网络设备
                     {
@@ -242,7 +242,8 @@ namespace Common
                         {
                             if (item.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)//只支持IPV4
                             {
-                                sb.Append(item.Address);
+                                sb.Append(adapter.GetPhysicalAddress());
+                                break;
                             }
                         }
                     }

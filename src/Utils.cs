@@ -406,9 +406,10 @@ namespace Common
             if (!string.IsNullOrEmpty(filePath))
             {
                 MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-                // The stream is disposed right after hashing, so the file is released before
+                // The file is opened for reading only, while others may read or write it, and
+                // the stream is disposed right after hashing, so the file is released before
                 // returning.
-                using (FileStream fs = new FileStream(filePath, FileMode.Open))
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     md5.ComputeHash(fs);
                     result = BitConverter.ToString(md5.Hash);
@@ -1361,7 +1362,11 @@ namespace Common
                         {
                             if (stream != null)
                             {
-                                returnResult = Image.FromStream(stream);
+                                // The image keeps reading its stream, so it gets a copy that
+                                // outlives the response.
+                                var buffer = new MemoryStream();
+                                stream.CopyTo(buffer);
+                                returnResult = Image.FromStream(buffer);
                             }
                         }
 

@@ -30,9 +30,12 @@ namespace Web
                     // always shorter. For example, 32 ciphertext bytes can hold at most 31 text
                     // bytes.
                     byte[] estermBytes = new byte[byteText.Length];
-                    // The count read trims off the unused space and the padding, so only real
+                    // Reads until the stream ends, as one read may return part of the text. The
+                    // count read trims off the unused space and the padding, so only real
                     // plaintext bytes are copied.
-                    int segmentBytesCount = cryptoStream.Read(estermBytes, 0, estermBytes.Length); //从解密流中读取特定的区域的字节
+                    int segmentBytesCount = 0, read;
+                    while ((read = cryptoStream.Read(estermBytes, segmentBytesCount, estermBytes.Length - segmentBytesCount)) > 0) //从解密流中读取特定的区域的字节
+                        segmentBytesCount += read;
                     encryptedBytes = new byte[segmentBytesCount];
                     Array.Copy(estermBytes, encryptedBytes, segmentBytesCount);
                 }

@@ -18,6 +18,7 @@ namespace Common.Tests
                 .Select(d => File.ReadAllText(d + "/address").Trim().ToUpperInvariant())
                 .Where(m => m != "00:00:00:00:00:00");
             Assert.Equal(string.Concat(macs), HardWareInfo.GetMacAddress());
+            Assert.Matches("^([0-9A-F]{12})*$", HardWareInfo.GetMacAddressByNetworkInterface());
             Assert.Equal(File.Exists("/sys/class/dmi/id/board_serial") ? File.ReadAllText("/sys/class/dmi/id/board_serial").Trim() : "", HardWareInfo.GetBaseBoardSerialNumber());
             if (Directory.GetDirectories("/sys/block").Any(d => File.Exists(d + "/device/model")))
                 Assert.NotEqual("", HardWareInfo.GetDiskModel());
