@@ -232,6 +232,7 @@ namespace Common
                 };
                 wc.UploadDataAsync(new Uri(fullurl), buffer);
                 mre.WaitOne(30000);
+                wc.Dispose();
                 return rmsg;
             }
             catch (System.Net.WebException)
