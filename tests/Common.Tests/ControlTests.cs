@@ -27,6 +27,16 @@ namespace Common.Tests
             ((Button)owner.Controls.Find(name, true)[0]).PerformClick();
             Application.DoEvents();
         }
+
+        /// <summary>Repaints the control and copies what the screen shows of it.</summary>
+        public static Bitmap Capture(Control control)
+        {
+            control.Refresh();
+            Application.DoEvents();
+            var bmp = new Bitmap(control.Width, control.Height);
+            using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, control.Size);
+            return bmp;
+        }
     }
 
     public class ControlTests
@@ -130,13 +140,8 @@ namespace Common.Tests
         {
             var label = new RoundLabel { Location = new Point(60, 40), Size = new Size(40, 30), BackColor = Color.White };
             using (var form = UI.Show(label))
-            using (var bmp = new Bitmap(label.Width, label.Height))
-            {
-                label.Refresh();
-                Application.DoEvents();
-                using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(label.PointToScreen(Point.Empty), Point.Empty, label.Size);
+            using (var bmp = UI.Capture(label))
                 Assert.Equal(Color.OrangeRed.ToArgb(), bmp.GetPixel(20, 2).ToArgb());
-            }
         }
 
         [Fact]
@@ -182,13 +187,8 @@ namespace Common.Tests
             {
                 Func<int> redPixels = () =>
                 {
-                    box.Refresh();
-                    Application.DoEvents();
-                    using (var bmp = new Bitmap(box.Width, box.Height))
-                    {
-                        using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(box.PointToScreen(Point.Empty), Point.Empty, box.Size);
+                    using (var bmp = UI.Capture(box))
                         return Enumerable.Range(0, bmp.Width * bmp.Height).Count(i => { var c = bmp.GetPixel(i % bmp.Width, i / bmp.Width); return c.R > 200 && c.G < 80 && c.B < 80; });
-                    }
                 };
                 Assert.True(redPixels() > 10);
                 box.Text = "abc";

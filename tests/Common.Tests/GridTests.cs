@@ -54,11 +54,8 @@ namespace Common.Tests
             grid.Columns.Add(column);
             grid.Rows.Add(new object[] { 33.3 });
             using (var form = UI.Show(grid))
-            using (var bmp = new Bitmap(grid.Width, grid.Height))
+            using (var bmp = UI.Capture(grid))
             {
-                Application.DoEvents();
-                grid.Refresh();
-                using (var g = Graphics.FromImage(bmp)) g.CopyFromScreen(grid.PointToScreen(Point.Empty), Point.Empty, grid.Size);
                 var cell = grid.GetCellDisplayRectangle(0, 0, false);
                 Assert.True(cell.Width > 100, cell.ToString());
                 int y = cell.Y + 4;
