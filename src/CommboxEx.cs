@@ -121,11 +121,11 @@ namespace Common
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            // The combo's own window reports its mouse presses to bg.
+            // The combo's own window reports its mouse presses to nativeCombo_MouseDown.
             hwnd = this.Handle;
             nativeCombo = new NativeCombo();
             nativeCombo.AssignHandle(hwnd);
-            nativeCombo.MouseDown += bg;
+            nativeCombo.MouseDown += nativeCombo_MouseDown;
             init = true;
             // A tip set before the handle existed is sent now.
             if (!string.IsNullOrEmpty(_emptyTextTip))
@@ -173,12 +173,12 @@ namespace Common
         /// <summary>
         /// 清空按钮事件
         /// </summary>
-        /// <param name="_s"></param>
-        /// <param name="_e"></param>
-        private void bg(object _s, MouseEventArgs _e)
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void nativeCombo_MouseDown(object sender, MouseEventArgs e)
         {
             Rectangle button;
-            if (dict != null && dict.TryGetValue(hwnd.ToInt32(), out button) && button.Contains(_e.Location) && OnDeleteButtonClick != null)
+            if (dict != null && dict.TryGetValue(hwnd.ToInt32(), out button) && button.Contains(e.Location) && OnDeleteButtonClick != null)
             {
                 OnDeleteButtonClick(this, EventArgs.Empty);
             }
@@ -230,7 +230,7 @@ namespace Common
                     // On this first paint for the handle, only the rectangle is recorded and no
                     // mark is drawn.
                     cbInfo.cbSize = Marshal.SizeOf(cbInfo);
-                    int result = GetComboBoxInfo((IntPtr)m.HWnd, out cbInfo);
+                    int result = GetComboBoxInfo(m.HWnd, out cbInfo);
                     Marshal.ThrowExceptionForHR(result);
                     // rcButton is converted from left/top/right/bottom edges into a Rectangle
                     // location and size.

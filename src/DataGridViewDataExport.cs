@@ -21,7 +21,7 @@ namespace Common
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DataToExcel(DataGridView m_DataView, string fileName)
         {
-            SaveFileDialog kk = new SaveFileDialog
+            SaveFileDialog saveFileDialog = new SaveFileDialog
             {
                 Title = @"导出excel文件",
                 Filter = @"excel文件|*.xlsx",
@@ -29,7 +29,7 @@ namespace Common
             };//设置文件类型
 
             // Cancelling the dialog returns without creating a workbook or a file.
-            if (kk.ShowDialog() != DialogResult.OK) return;
+            if (saveFileDialog.ShowDialog() != DialogResult.OK) return;
 
             try
             {
@@ -59,7 +59,7 @@ namespace Common
                 }
 
                 // FileMode.Create overwrites an existing file with the same name.
-                using (FileStream fs = new FileStream(kk.FileName, FileMode.Create, FileAccess.Write))
+                using (FileStream fs = new FileStream(saveFileDialog.FileName, FileMode.Create, FileAccess.Write))
                 {
                     workbook.Write(fs);
                 }

@@ -36,11 +36,11 @@ namespace Common
             // One pen serves all six segments and is released after the paint.
             Pen pen = new Pen(Color.OrangeRed);
             //顶部横线坐标
-            Point[] FourPoint = new Point[2];
+            Point[] linePoints = new Point[2];
             // For a label 100 wide with RoundSize 2, this line runs at y 2 from x 0 to 100.
-            FourPoint[0] = new Point(0, roundSize);
-            FourPoint[1] = new Point(this.Width, roundSize);
-            e.Graphics.DrawLines(pen, FourPoint);
+            linePoints[0] = new Point(0, roundSize);
+            linePoints[1] = new Point(this.Width, roundSize);
+            e.Graphics.DrawLines(pen, linePoints);
             //绘制右上圆角
             Rectangle rect = new Rectangle(this.Width - roundSize * 2, 0, roundSize * 2, roundSize * 2);
             // A start of 270 with a 90-degree sweep traces the top-right quarter. The later calls
@@ -48,17 +48,17 @@ namespace Common
             e.Graphics.DrawArc(pen, rect, 270, 90);
 
             //右侧竖线坐标
-            FourPoint[0] = new Point(this.Width - roundSize, roundSize);
-            FourPoint[1] = new Point(this.Width - roundSize, this.Height - roundSize);
-            e.Graphics.DrawLines(pen, FourPoint);
+            linePoints[0] = new Point(this.Width - roundSize, roundSize);
+            linePoints[1] = new Point(this.Width - roundSize, this.Height - roundSize);
+            e.Graphics.DrawLines(pen, linePoints);
             //绘制右下角圆角
             rect = new Rectangle(this.Width - roundSize * 2, this.Height - roundSize * 2, roundSize * 2, roundSize * 2);
             e.Graphics.DrawArc(pen, rect, 0, 90);
 
             //底部横线
-            FourPoint[0] = new Point(0, Height - roundSize);
-            FourPoint[1] = new Point(this.Width - roundSize, Height - roundSize);
-            e.Graphics.DrawLines(pen, FourPoint);
+            linePoints[0] = new Point(0, Height - roundSize);
+            linePoints[1] = new Point(this.Width - roundSize, Height - roundSize);
+            e.Graphics.DrawLines(pen, linePoints);
             //绘制左下角圆角
             rect = new Rectangle(0, this.Height - roundSize * 2, roundSize * 2, roundSize * 2);
             e.Graphics.DrawArc(pen, rect, 90, 90);

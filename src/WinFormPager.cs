@@ -64,28 +64,28 @@ namespace Common
         /// </summary>
         private void btnLast_Click(object sender, EventArgs e)
         {
-            int num2 = this.cmbPageIndex.Items.Count - 1;
-            if (this.cmbPageIndex.SelectedIndex != num2)
+            int lastIndex = this.cmbPageIndex.Items.Count - 1;
+            if (this.cmbPageIndex.SelectedIndex != lastIndex)
             {
-                this.cmbPageIndex.SelectedIndex = num2;
+                this.cmbPageIndex.SelectedIndex = lastIndex;
             }
         }
 
         private void btnNext_Click(object sender, EventArgs e)
         {
-            int num = this.cmbPageIndex.SelectedIndex;
-            if (num < (this.cmbPageIndex.Items.Count - 1))
+            int index = this.cmbPageIndex.SelectedIndex;
+            if (index < (this.cmbPageIndex.Items.Count - 1))
             {
-                this.cmbPageIndex.SelectedIndex = num + 1;
+                this.cmbPageIndex.SelectedIndex = index + 1;
             }
         }
 
         private void btnPrevious_Click(object sender, EventArgs e)
         {
-            int num = this.cmbPageIndex.SelectedIndex;
-            if (num > 0)
+            int index = this.cmbPageIndex.SelectedIndex;
+            if (index > 0)
             {
-                this.cmbPageIndex.SelectedIndex = num - 1;
+                this.cmbPageIndex.SelectedIndex = index - 1;
             }
         }
 
@@ -363,12 +363,12 @@ namespace Common
                 // partly filled.
                 this.cmbPageIndex.Items.Clear();
                 int pageCount = this.GetPageCount();
-                string[] strArray = new string[pageCount];
+                string[] pages = new string[pageCount];
                 for (int i = 0; i < pageCount; i++)
                 {
-                    strArray[i] = (i + 1).ToString();
+                    pages[i] = (i + 1).ToString();
                 }
-                this.cmbPageIndex.Items.AddRange(strArray);
+                this.cmbPageIndex.Items.AddRange(pages);
                 this.cmbPageIndex.Text = this.PageIndex.ToString();
             }
             catch
@@ -381,8 +381,8 @@ namespace Common
             try
             {
                 this.cmbPageSize.Items.Clear();
-                string[] collection = new string[] { "5", "10", "20", "50", "100", "150", "200", "500" };
-                this.cmbPageSize.Items.AddRange(collection);
+                string[] pageSizes = new string[] { "5", "10", "20", "50", "100", "150", "200", "500" };
+                this.cmbPageSize.Items.AddRange(pageSizes);
                 this.cmbPageSize.Text = this.PageSize.ToString();
             }
             catch

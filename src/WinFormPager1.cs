@@ -105,10 +105,10 @@ namespace Common
         /// Works on its parameter copy, so the field is not changed. For example, 101 records at 10
         /// per page give (101 + 9) / 10 = 11 pages, and a page size of 0 counts as 10.
         /// </summary>
-        protected int GetPageCount(int RecordCounts, int PageSizes)
+        protected int GetPageCount(int recordCount, int pageSize)
         {
-            PageSizes = (PageSizes <= 0) ? 10 : PageSizes;
-            return ((RecordCounts + PageSizes) - 1) / PageSizes;
+            pageSize = (pageSize <= 0) ? 10 : pageSize;
+            return ((recordCount + pageSize) - 1) / pageSize;
         }
 
         private void InitializeComponent()
@@ -370,8 +370,8 @@ namespace Common
             {
             }
             this.btnMoreNext.Visible = pageIndex <= (this.PageCount - 4);
-            this.btnLast.Visible = (pageIndex == this.PageCount) ? false : true;
-            this.btnNext.Visible = (pageIndex == this.PageCount) ? false : true;
+            this.btnLast.Visible = pageIndex != this.PageCount;
+            this.btnNext.Visible = pageIndex != this.PageCount;
             if (this.PageIndexChanged != null)
             {
                 this.PageIndexChanged(this.PageIndex, this.PageSize, this.PageCount);

@@ -92,8 +92,6 @@ namespace Common
             RadioButton button = (RadioButton) sender;
             if (button.Checked)
             {
-                DateTime timeStart;
-                DateTime timeEnd;
                 if (button == this.rdoJinTian)
                 {
                     this.TimeStart = DateTime.Now.Date;
@@ -109,20 +107,16 @@ namespace Common
                 // current month, whether it has 28, 30 or 31 days.
                 if (button == this.rdoBenyue)
                 {
-                    timeStart = DateTime.Now;
-                    this.TimeStart = timeStart.AddDays((double) (1 - DateTime.Now.Day)).Date;
-                    timeEnd = DateTime.Now;
-                    this.TimeEnd = timeEnd.AddDays((double) (1 - DateTime.Now.Day)).AddMonths(1).AddDays(-1.0).Date;
+                    this.TimeStart = DateTime.Now.AddDays(1 - DateTime.Now.Day).Date;
+                    this.TimeEnd = DateTime.Now.AddDays(1 - DateTime.Now.Day).AddMonths(1).AddDays(-1.0).Date;
                 }
                 // Start is the first of this month moved back one month, and end is the day before
                 // the first of this month, so the range is the whole previous month. In the first
                 // month of a year, AddMonths(-1) moves into the last month of the previous year.
                 if (button == this.rdoShangYue)
                 {
-                    timeStart = DateTime.Now;
-                    this.TimeStart = timeStart.AddDays((double) (1 - DateTime.Now.Day)).AddMonths(-1).Date;
-                    timeEnd = DateTime.Now;
-                    this.TimeEnd = timeEnd.AddDays((double) (1 - DateTime.Now.Day)).AddDays(-1.0).Date;
+                    this.TimeStart = DateTime.Now.AddDays(1 - DateTime.Now.Day).AddMonths(-1).Date;
+                    this.TimeEnd = DateTime.Now.AddDays(1 - DateTime.Now.Day).AddDays(-1.0).Date;
                 }
                 // End is the day before next year's first day, which is the last day of the
                 // current year at midnight.
