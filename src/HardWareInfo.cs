@@ -237,8 +237,8 @@ namespace Common
                     if (adapter.NetworkInterfaceType == NetworkInterfaceType.Ethernet //以太网
                         && adapter.OperationalStatus == OperationalStatus.Up)//可用的网络设备
                     {
-                        var rivers = adapter.GetIPProperties().UnicastAddresses;
-                        foreach (var item in rivers)
+                        var unicastAddresses = adapter.GetIPProperties().UnicastAddresses;
+                        foreach (var item in unicastAddresses)
                         {
                             if (item.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)//只支持IPV4
                             {

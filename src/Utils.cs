@@ -177,11 +177,11 @@ namespace Common
                 // match just reapplies the same case.
                 if (s.IndexOf(Convert.ToChar(Convert.ToInt32(match.Groups[1].Value, 16))) != -1)
                 {
-                    str = str.Replace(match.Value.ToString(), match.Value.ToLower());
+                    str = str.Replace(match.Value, match.Value.ToLower());
                 }
                 else
                 {
-                    str = str.Replace(match.Value.ToString(), match.Value.ToUpper());
+                    str = str.Replace(match.Value, match.Value.ToUpper());
                 }
             }
 
@@ -429,11 +429,11 @@ namespace Common
         {
             // Parses text such as "1.5 MB" into a byte count. Scanning from the end, trailing
             // spaces are skipped and the last digit marks where the number ends. Everything up to
-            // and including that digit becomes obj, and the rest names the unit. Example: "1.5 MB"
-            // lowers to "1.5 mb", giving obj = "1.5" and temp = " mb", so 1.5 * 1024 * 1024 =
-            // 1572864.
+            // and including that digit becomes numberText, and the rest names the unit. Example:
+            // "1.5 MB" lowers to "1.5 mb", giving numberText = "1.5" and unitText = " mb", so 1.5 *
+            // 1024 * 1024 = 1572864.
             long result = 0;
-            string obj = "kb";
+            string numberText = "kb";
             str = str.ToLower();
             for (int i = str.Length; i > 0; i--)
             {
@@ -444,28 +444,28 @@ namespace Common
                 }
                 if ((cc >= '0' && cc <= '9'))
                 {
-                    obj = str.Substring(0, i);
+                    numberText = str.Substring(0, i);
                     break;
                 }
             }
 
-            string temp = str.Replace(obj, "");
-            double resultTemp = Convert.ToDouble(obj);
+            string unitText = str.Replace(numberText, "");
+            double resultTemp = Convert.ToDouble(numberText);
             // Units are checked by substring in the order kb, mb, gb, tb. Text with none of them
             // is taken as bytes, and the product is truncated toward zero by the cast to long.
-            if (temp.Contains("kb"))
+            if (unitText.Contains("kb"))
             {
                 resultTemp = resultTemp * 1024;
             }
-            else if (temp.Contains("mb"))
+            else if (unitText.Contains("mb"))
             {
                 resultTemp = resultTemp * 1024 * 1024;
             }
-            else if (temp.Contains("gb"))
+            else if (unitText.Contains("gb"))
             {
                 resultTemp = resultTemp * 1024 * 1024 * 1024;
             }
-            else if (temp.Contains("tb"))
+            else if (unitText.Contains("tb"))
             {
                 resultTemp = resultTemp * 1024 * 1024 * 1024 * 1024;
             }
@@ -485,12 +485,12 @@ namespace Common
             // count over 1024, then the unit is picked by the number of passes. For 1500, one pass
             // gives 1500 / 1024 ≈ 1.46, printed "1.46 Kb". For 1048576, two passes give 1024 /
             // 1024 = 1, printed "1 MB". Below 1024 no pass runs and the value prints with unit B.
-            string[] tong = { "B", "Kb", "MB", "GB", "TB" };
+            string[] units = { "B", "Kb", "MB", "GB", "TB" };
             double doubleBytes = bytes;
             int i;
-            for (i = 0; i < tong.Length && bytes >= 1024; i++, bytes /= 1024)
+            for (i = 0; i < units.Length && bytes >= 1024; i++, bytes /= 1024)
                 doubleBytes = bytes / 1024.0;
-            return String.Format("{0:" + precision + "} {1}", doubleBytes, tong[i]);
+            return String.Format("{0:" + precision + "} {1}", doubleBytes, units[i]);
         }
 
         /// <summary>
@@ -716,7 +716,7 @@ namespace Common
             {
                 if (amount < 0)
                 {
-                    amountStr = ((decimal)(-1) * amount).ToString();
+                    amountStr = (-amount).ToString();
                     negative = "负";
                 }
                 else
@@ -1090,8 +1090,7 @@ namespace Common
                     using (MemoryStream ms = new MemoryStream())
                     {
                         image.Save(ms, imageFormat);
-                        byte[] buf = new byte[ms.Length];
-                        buf = ms.ToArray();
+                        byte[] buf = ms.ToArray();
                         returnResult = Convert.ToBase64String(buf);
                     }
                 }

@@ -21,25 +21,25 @@ namespace Web
                 // A string that is not valid Base64 throws FormatException here.
                 byte[] byteText = Convert.FromBase64String(encryptedText);
 
-                byte[] encryptedBytes;
-                using (var rijndaelManaged = CreateRijndaelManaged(keyBytes, ivBytes))
+                byte[] decryptedBytes;
+                using (var aes = CreateAes(keyBytes, ivBytes))
                 using (var memoryStream = new MemoryStream(byteText))
-                using (var cryptoStream = new CryptoStream(memoryStream, rijndaelManaged.CreateDecryptor(), CryptoStreamMode.Read))
+                using (var cryptoStream = new CryptoStream(memoryStream, aes.CreateDecryptor(), CryptoStreamMode.Read))
                 {
                     // The buffer is sized to the ciphertext length because the PKCS7 plaintext is
                     // always shorter. For example, 32 ciphertext bytes can hold at most 31 text
                     // bytes.
-                    byte[] estermBytes = new byte[byteText.Length];
+                    byte[] plainBuffer = new byte[byteText.Length];
                     // Reads until the stream ends, as one read may return part of the text. The
                     // count read trims off the unused space and the padding, so only real
                     // plaintext bytes are copied.
                     int segmentBytesCount = 0, read;
-                    while ((read = cryptoStream.Read(estermBytes, segmentBytesCount, estermBytes.Length - segmentBytesCount)) > 0) //从解密流中读取特定的区域的字节
+                    while ((read = cryptoStream.Read(plainBuffer, segmentBytesCount, plainBuffer.Length - segmentBytesCount)) > 0) //从解密流中读取特定的区域的字节
                         segmentBytesCount += read;
-                    encryptedBytes = new byte[segmentBytesCount];
-                    Array.Copy(estermBytes, encryptedBytes, segmentBytesCount);
+                    decryptedBytes = new byte[segmentBytesCount];
+                    Array.Copy(plainBuffer, decryptedBytes, segmentBytesCount);
                 }
-                return Encoding.UTF8.GetString(encryptedBytes);
+                return Encoding.UTF8.GetString(decryptedBytes);
             }
             catch (Exception ex)
             {
@@ -52,7 +52,7 @@ namespace Web
         /// The Key setter throws unless the UTF-8 key is 16, 24 or 32 bytes long, and the IV setter
         /// throws unless the IV is 16 bytes.
         /// </summary>
-        private static Aes CreateRijndaelManaged(byte[] key, byte[] iv)
+        private static Aes CreateAes(byte[] key, byte[] iv)
         {
             Aes cipher = Aes.Create();
             cipher.Mode = CipherMode.CBC;
